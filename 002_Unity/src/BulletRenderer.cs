@@ -1,5 +1,5 @@
 using UnityEngine;
-using Constants;
+using static Constants;
 
 /// <summary>
 /// Draws a short-lived bullet trail from the barrel and, on hits against the Default layer, leaves

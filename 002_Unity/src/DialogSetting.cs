@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using Constants;
+using static Constants;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;

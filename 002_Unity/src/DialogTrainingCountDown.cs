@@ -1,4 +1,4 @@
-using Constants;
+using static Constants;
 using UnityEngine;
 using UnityEngine.UI;
 

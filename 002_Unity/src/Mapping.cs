@@ -125,7 +125,7 @@ public class Mapping
         {
             return "iconSkull";
         }
-        else if (boost == Constants.BoostItem.AmmoBox)
+        else if (boost == Constants.BoostItem.InfiniteBullet)
         {
             return "thung_dan";
         }
@@ -141,7 +141,7 @@ public class Mapping
 
     internal static string GetItemSpriteName(Constants.Item itemName)
     {
-        if (itemName == Constants.Item.Ammo)
+        if (itemName == Constants.Item.Grenade)
         {
             return "luu-dan";
         }

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Constants;
+using static Constants;
 
 /// <summary>
 /// Shared result of the last mission; fields persist between missions unless the caller resets

@@ -62,48 +62,48 @@ public class MissionResultScene : MonoBehaviour {
 
 		txtMissionSuccess.SetText(success? "Mission Success" : "Mission Failed", true);
 		txtMission.SetText("Mission    {0}", missionNum.ToString());
-		Fx.SetValue ((Text)txtZombieKilled, zombieKilled, 1, 0);
-		Fx.SetValue ((Text)txtHeadShots, headShots, 1, 0);
+		Fx.SetValue (txtZombieKilled, zombieKilled, 1, 0);
+		Fx.SetValue (txtHeadShots, headShots, 1, 0);
 
 		// Zero or negative rewards hide their row instead of showing 0.
 		if(rewardGold > 0) {
 			missionGold.gameObject.SetActive(true);
-			Fx.SetValue ((Text)missionGold.GetComponent<CText>(), rewardGold, 1.5f, 0);
+			Fx.SetValue (missionGold.GetComponent<CText>(), rewardGold, 1.5f, 0);
 		} else {
 			missionGold.gameObject.SetActive(false);
 		}
 
 		if(rewardDollar > 0) {
 			missionDollar.gameObject.SetActive(true);
-			Fx.SetValue ((Text)missionDollar.GetComponent<CText>(), rewardDollar, 1.5f, 0);
+			Fx.SetValue (missionDollar.GetComponent<CText>(), rewardDollar, 1.5f, 0);
 		} else {
 			missionDollar.gameObject.SetActive(false);
 		}
 
 		if(rewardExp > 0) {
 			missionExp.gameObject.SetActive(true);
-			Fx.SetValue ((Text)missionExp.GetComponent<CText>(), rewardExp, 1.5f, 0);
+			Fx.SetValue (missionExp.GetComponent<CText>(), rewardExp, 1.5f, 0);
 		} else {
 			missionExp.gameObject.SetActive(false);
 		}
 
 		if(_totalDollar > 0) {
 			totalDollar.gameObject.SetActive(true);
-			Fx.SetValue ((Text)Utils.FindDeepChild (totalDollar, "Price").GetComponent<CText>(), _totalDollar, 2, 0);
+			Fx.SetValue (Utils.FindDeepChild (totalDollar, "Price").GetComponent<CText>(), _totalDollar, 2, 0);
 		} else {
 			totalDollar.gameObject.SetActive(false);
 		}
 
 		if(_totalGold > 0) {
 			totalGold.gameObject.SetActive(true);
-			Fx.SetValue ((Text)Utils.FindDeepChild (totalGold, "Price").GetComponent<CText>(), _totalGold, 2, 0);
+			Fx.SetValue (Utils.FindDeepChild (totalGold, "Price").GetComponent<CText>(), _totalGold, 2, 0);
 		} else {
 			totalGold.gameObject.SetActive(false);
 		}
 		
 		if(_totalExp > 0) {
 			totalExp.gameObject.SetActive(true);
-			Fx.SetValue ((Text)Utils.FindDeepChild (totalExp, "Price").GetComponent<CText>(), _totalExp, 2, 0);
+			Fx.SetValue (Utils.FindDeepChild (totalExp, "Price").GetComponent<CText>(), _totalExp, 2, 0);
 		} else {
 			totalExp.gameObject.SetActive(false);
 		}

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Constants;
+using static Constants;
 
 /// <summary>
 /// Extra data is optional; tags are allocated on first PutTag, and a repeated key throws.
