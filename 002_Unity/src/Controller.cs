@@ -567,7 +567,7 @@ public class Controller : MonoBehaviour
 		//start from 1 star level
 		if (playerGunSave.currentStarIdx == 0)
 		{
-			gunTechProperties = gunConfig.baseGunProperties;
+			gunTechProperties = new GunTechnicalProperties(gunConfig.baseGunProperties);
 		} else
 		{
 			//use upgraded especially damage

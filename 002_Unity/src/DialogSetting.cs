@@ -51,6 +51,7 @@ public class DialogSetting : MonoBehaviour
 			PlayerSave.Ins.soundOn = !PlayerSave.Ins.soundOn;
 			SetButtonOnOff(btnSound.transform, PlayerSave.Ins.soundOn);
 			SoundPlayer.Ins.muteSound(!PlayerSave.Ins.soundOn);
+			PlayerSave.Ins.Save();
 
 		});
 
@@ -60,6 +61,7 @@ public class DialogSetting : MonoBehaviour
 			PlayerSave.Ins.musicOn = !PlayerSave.Ins.musicOn;
 			SetButtonOnOff(btnMusic.transform, PlayerSave.Ins.musicOn);
 			SoundPlayer.Ins.muteMusic(!PlayerSave.Ins.musicOn);
+			PlayerSave.Ins.Save();
 		});
 
 		sliderSensitive.onValueChanged.AddListener((value) => {
@@ -67,6 +69,7 @@ public class DialogSetting : MonoBehaviour
 			AdVedioCallBack.pause = false;
 			PlayerSave.Ins.sensitive = value;
 			sensitiveChange = true;
+			Controller.Ins.SchedulePlayerSave();
 		});
 
 		btnAccept.onClick.AddListener(() => {

@@ -38,9 +38,9 @@ public class EventManager {
 			action.Invoke(data);
 		}
 
-		// Dictionary.Add throws if this event is still pooled from an earlier fire.
+		// A later fire replaces data still pooled from an earlier one.
 		if (storeInPool)
-			eventPool.Add(eventName, data);
+			eventPool[eventName] = data;
 	}
 
 	public static void registerIfNotRegister(string eventType, Action<object> listener)

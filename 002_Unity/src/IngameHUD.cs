@@ -464,6 +464,7 @@ public class IngameHUD : MonoBehaviour
         {
             EventManager.fire(Constants.ZCEvent.UseMedKit.ToString());
         });
+        btnBuyAmmo.onClick.AddListener(() => EventManager.fire(Constants.ZCEvent.BuyAmmo.ToString()));
         // Initial refresh happens in Start, after other objects' Awake, so the player and saves
         // can be read.
         UpdatePlayerHealth();
@@ -594,8 +595,8 @@ public class IngameHUD : MonoBehaviour
 
     public void ShowOutOfAmmo(bool show)
     { Debug.Log("+++ ShowOutOfAmmo");
-        // The dialog shows on every call, even when show is false or nothing changes.
-        GameUtils.Ins.ShowDialogNoBullet();
+        // The dialog shows on every out-of-ammo call, even when nothing changes.
+        if (show) GameUtils.Ins.ShowDialogNoBullet();
         // Skipping the same state avoids restarting the blink tween on each repeated out-of-ammo
         // event.
         if (outOfAmmo.gameObject.activeSelf == show)

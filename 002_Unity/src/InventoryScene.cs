@@ -429,7 +429,7 @@ public class InventoryScene : MonoBehaviour {
 		Constants.ZCGun slot2Gun = PlayerSave.Ins.GetGunAtSlot(2);
 		GunSave slot2Save = PlayerSave.Ins.GetGunSave(slot2Gun);
 		GunConfigurator slot2Config = Configurator.Ins.GetGunConfig(slot2Gun);
-		SetSlotInfo (slot2, slot2Gun, Mapping.GetGunName (slot2Gun), slot2Save.currentStarIdx, slot2Config.clipSize, slot2Save.currentBullet);
+		if (slot2Save != null) SetSlotInfo (slot2, slot2Gun, Mapping.GetGunName (slot2Gun), slot2Save.currentStarIdx, slot2Config.clipSize, slot2Save.currentBullet);
 
 		btnSwitchWeapon.gameObject.SetActive (true);
 		btnSwitchWeapon.onClick.RemoveAllListeners ();

@@ -141,6 +141,7 @@ public class MissionHandler
             {
                 foundExpiredDailyQuest = true;
                 qm.currentCount = 0;
+                qm.claimed = false;
                 qm.receiveDay = Utils.GetCurrentDayOfYear();
             }
         }

@@ -111,6 +111,7 @@ public class SceneHandler : MonoBehaviour
             TransitionToScene(archievementScene.transform);
 
         });
+        EventManager.registerIfNotRegister(Constants.ZCEvent.ToInviteFriendScene.ToString(), ToInviteFriendScene);
         storeScene.InitIAP();
     }
 

@@ -26,8 +26,8 @@ public class StoreScene : MonoBehaviour {
         Constants.BoostItem.FireRate
     };
 
-    // Use this for initialization
-    void Start () {
+    // Awake, not Start: the tab listeners must be in place when ToStore switches a tab on the first opening.
+    void Awake () {
         InitIAP();
 		//Init Boost menu
 		InitBoosts();

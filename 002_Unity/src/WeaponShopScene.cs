@@ -522,18 +522,19 @@ public class WeaponShopScene : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs OnClickGun for every gun except None so every shop row shows the new owned/equipped
-    /// state after equipping; buttons and stats end up showing the last gun in the enum.
+    /// Runs OnClickGun for every configured gun so every shop row shows the new owned/equipped
+    /// state after equipping, then shows the selected gun again.
     /// </summary>
     public void SetAllGunStatus()
     {
         foreach (Constants.ZCGun gun in Enum.GetValues(typeof(Constants.ZCGun)))
         {
-            if (gun != Constants.ZCGun.None)
+            if (Configurator.Ins.GetGunConfig(gun) != null)
             {
                 OnClickGun(gun);
             }
         }
+        OnClickGun(selectedGun);
     }
 
     void ShowEquipDialog()

@@ -1,0 +1,45 @@
+// Stand-in for the Facebook SDK's Facebook.MiniJSON.Json, handing on to System.Text.Json: objects become
+// Dictionary<string, object>, arrays List<object>, numbers long or double; bad JSON gives null.
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json;
+
+namespace Facebook.MiniJSON
+{
+    public static class Json
+    {
+        public static object Deserialize(string json)
+        {
+            try
+            {
+                using (JsonDocument doc = JsonDocument.Parse(json))
+                    return Convert(doc.RootElement);
+            }
+            catch (JsonException)
+            {
+                return null;
+            }
+        }
+
+        static object Convert(JsonElement e)
+        {
+            switch (e.ValueKind)
+            {
+                case JsonValueKind.Object:
+                    return e.EnumerateObject().ToDictionary(p => p.Name, p => Convert(p.Value));
+                case JsonValueKind.Array:
+                    return e.EnumerateArray().Select(Convert).ToList();
+                case JsonValueKind.Number:
+                    return e.TryGetInt64(out long l) ? l : (object)e.GetDouble();
+                case JsonValueKind.String:
+                    return e.GetString();
+                case JsonValueKind.True:
+                    return true;
+                case JsonValueKind.False:
+                    return false;
+                default:
+                    return null;
+            }
+        }
+    }
+}

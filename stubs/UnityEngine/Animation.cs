@@ -1,0 +1,121 @@
+// Plain stand-in of part of the Unity engine: Animator as a small state table the host sets up (AddState), with animation events.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public sealed class AnimationEvent
+    {
+        public float time;
+        public string functionName;
+        public string stringParameter;
+        public float floatParameter;
+        public int intParameter;
+        public Object objectReferenceParameter;
+        public AnimationEvent() { }
+        public AnimationEvent(float time, string functionName) { this.time = time; this.functionName = functionName; }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        public int shortNameHash { get; internal set; }
+        public int fullPathHash { get; internal set; }
+        public int nameHash => fullPathHash;
+        public float normalizedTime { get; internal set; }
+        public float length { get; internal set; }
+        public bool loop { get; internal set; }
+        public bool IsName(string name) => Animator.StringToHash(name) == shortNameHash || Animator.StringToHash(name) == fullPathHash;
+    }
+
+    public sealed class Animator : Behaviour
+    {
+        sealed class State { public string name, next; public float length; public AnimationEvent[] events; }
+
+        readonly Dictionary<string, State> states = new Dictionary<string, State>();
+        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        string currentName;
+        State current => currentName != null && states.TryGetValue(currentName, out State s) ? s : null;
+        float stateTime;
+        int nextEvent, entries;
+        public float speed = 1f;
+        public bool applyRootMotion;
+
+        // Host side: one state of the table. A state with length > 0 goes to `next` when it ends.
+        public void AddState(string name, float length = 0, string next = "Idle", params AnimationEvent[] events)
+        {
+            var s = new State { name = name, length = length, next = next, events = events.OrderBy(e => e.time).ToArray() };
+            states[name] = s;
+            if (current == null || (name == "Idle" && current.name != "Idle" && stateTime == 0)) Enter(s);
+        }
+
+        public static int StringToHash(string name)
+        {
+            unchecked
+            {
+                uint h = 2166136261;
+                foreach (char c in name) { h ^= c; h *= 16777619; }
+                return (int)h;
+            }
+        }
+
+        void Enter(State s) { currentName = s.name; stateTime = 0; nextEvent = 0; entries++; }
+
+        public void SetTrigger(string name)
+        {
+            string state = name.StartsWith("Trigger") ? name.Substring("Trigger".Length) : name;
+            if (states.TryGetValue(state, out State s)) Enter(s);
+        }
+        public void SetTrigger(int id) { }
+        public void ResetTrigger(string name) { }
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0)
+        {
+            if (states.TryGetValue(stateName, out State s)) { Enter(s); stateTime = s.length * normalizedTime; }
+        }
+        public void SetFloat(string name, float value) => parameters[name] = value;
+        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
+        public void SetBool(string name, bool value) => parameters[name] = value;
+        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
+        public void SetInteger(string name, int value) => parameters[name] = value;
+        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            if (current == null) return default;
+            return new AnimatorStateInfo
+            {
+                shortNameHash = StringToHash(current.name),
+                fullPathHash = StringToHash("Base Layer." + current.name),
+                length = current.length,
+                loop = current.length <= 0,
+                normalizedTime = current.length > 0 ? stateTime / current.length : 0,
+            };
+        }
+
+        // Time in the state advances with scaled time; events fire as their time passes; a timed state ends into its next state.
+        internal void Advance(float dt)
+        {
+            if (current == null) return;
+            State s = current;
+            int entry = entries;
+            stateTime += dt * speed;
+            float upTo = s.length > 0 ? Math.Min(stateTime, s.length) : stateTime;
+            while (entry == entries && nextEvent < s.events.Length && s.events[nextEvent].time <= upTo + Time.Epsilon) Fire(s.events[nextEvent++]);
+            if (entry == entries && s.length > 0 && stateTime >= s.length - Time.Epsilon && states.TryGetValue(s.next ?? "", out State n)) Enter(n);
+        }
+
+        void Fire(AnimationEvent e)
+        {
+            foreach (MonoBehaviour mb in gameObject.GetComponents<MonoBehaviour>())
+            {
+                MethodInfo m = Engine.FindMethod(mb.GetType(), e.functionName, false);
+                if (m == null) continue;
+                Type p = m.GetParameters().FirstOrDefault()?.ParameterType;
+                object arg = p == null ? null : p == typeof(string) ? e.stringParameter : p == typeof(float) ? e.floatParameter
+                    : p == typeof(int) ? e.intParameter : p == typeof(AnimationEvent) ? e : (object)e.objectReferenceParameter;
+                Engine.CallMessage(mb, e.functionName, arg, true);
+            }
+        }
+    }
+}

@@ -1,0 +1,164 @@
+// Plain stand-in of part of the Unity engine: Transform (hierarchy and TRS composition) and RectTransform.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum Space { World, Self }
+
+    public class Transform : Component, IEnumerable
+    {
+        [NonSerialized] Transform parentT;
+        [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
+        Vector3 localPos;
+        Quaternion localRot = Quaternion.identity;
+        Vector3 localScl = Vector3.one;
+
+        public Vector3 localPosition { get => localPos; set => localPos = value; }
+        public Quaternion localRotation { get => localRot; set => localRot = Quaternion.Normalize(value); }
+        public Vector3 localScale { get => localScl; set => localScl = value; }
+        public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
+
+        public Vector3 position
+        {
+            get => parentT == null ? localPos : parentT.TransformPoint(localPos);
+            set => localPos = parentT == null ? value : parentT.InverseTransformPoint(value);
+        }
+        public Quaternion rotation
+        {
+            get => parentT == null ? localRot : parentT.rotation * localRot;
+            set => localRot = Quaternion.Normalize(parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value);
+        }
+        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 lossyScale => parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl);
+        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
+        public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
+        public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
+
+        public Vector3 TransformPoint(Vector3 p)
+        {
+            Vector3 w = localPos + localRot * Vector3.Scale(localScl, p);
+            return parentT == null ? w : parentT.TransformPoint(w);
+        }
+        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            Vector3 l = Quaternion.Inverse(localRot) * ((parentT == null ? p : parentT.InverseTransformPoint(p)) - localPos);
+            return new Vector3(Div(l.x, localScl.x), Div(l.y, localScl.y), Div(l.z, localScl.z));
+        }
+        static float Div(float a, float b) => b == 0 ? 0 : a / b;
+        public Vector3 TransformDirection(Vector3 d) => rotation * d;
+        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
+        public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
+        public Vector3 InverseTransformVector(Vector3 v) => InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero);
+
+        public void SetPositionAndRotation(Vector3 p, Quaternion r) { position = p; rotation = r; }
+        public void Translate(Vector3 t, Space space = Space.Self) => position += space == Space.Self ? TransformDirection(t) : t;
+        public void Translate(float x, float y, float z, Space space = Space.Self) => Translate(new Vector3(x, y, z), space);
+        public void Translate(Vector3 t, Transform relativeTo) => position += relativeTo != null ? relativeTo.TransformDirection(t) : t;
+        public void Rotate(Vector3 eulers, Space space = Space.Self) => Apply(Quaternion.Euler(eulers), space);
+        public void Rotate(float x, float y, float z, Space space = Space.Self) => Apply(Quaternion.Euler(x, y, z), space);
+        public void Rotate(Vector3 axis, float angle, Space space = Space.Self) => Apply(Quaternion.AngleAxis(angle, axis), space);
+        void Apply(Quaternion q, Space space)
+        {
+            if (space == Space.Self) localRotation = localRot * q;
+            else rotation = q * rotation;
+        }
+        public void RotateAround(Vector3 point, Vector3 axis, float angle)
+        {
+            Quaternion q = Quaternion.AngleAxis(angle, axis);
+            position = point + q * (position - point);
+            rotation = q * rotation;
+        }
+        public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
+        public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
+        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        {
+            Vector3 d = worldPosition - position;
+            if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d, worldUp);
+        }
+
+        // ---- hierarchy ----
+        public Transform parent { get => parentT; set => SetParent(value, true); }
+        public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
+        public int childCount => children.Count;
+        public Transform GetChild(int index) => children[index];
+        public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
+        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
+        public int GetSiblingIndex() => parentT == null ? Engine.roots.IndexOf(gameObject) : parentT.children.IndexOf(this);
+        public void SetSiblingIndex(int index)
+        {
+            if (parentT == null) return;
+            parentT.children.Remove(this);
+            parentT.children.Insert(Mathf.Clamp(index, 0, parentT.children.Count), this);
+        }
+        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+        public void SetAsFirstSibling() => SetSiblingIndex(0);
+        public void DetachChildren() { foreach (Transform c in new List<Transform>(children)) c.SetParent(null); }
+
+        public Transform Find(string path)
+        {
+            Transform t = this;
+            foreach (string part in path.Split('/'))
+            {
+                if (part == "") continue;
+                t = part == ".." ? t.parentT : t.children.Find(c => c.name == part);
+                if (t == null) return null;
+            }
+            return t;
+        }
+
+        public void SetParent(Transform p) => SetParent(p, true);
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (p == parentT) return;
+            if (p != null && p.IsChildOf(this)) { Debug.LogError("SetParent: cannot make an object the child of its own descendant"); return; }
+            Vector3 pos = position, scale = lossyScale;
+            Quaternion rot = rotation;
+            Attach(p);
+            if (worldPositionStays)
+            {
+                position = pos;
+                rotation = rot;
+                Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+                localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+            }
+            if (!gameObject.template) Engine.SyncTree(gameObject);
+        }
+
+        // Moves this transform under p (or to the scene roots) without touching its local values.
+        internal void Attach(Transform p)
+        {
+            if (parentT != null) parentT.children.Remove(this);
+            else Engine.roots.Remove(gameObject);
+            parentT = p;
+            if (p != null) p.children.Add(this);
+            else if (!gameObject.template && !gameObject.destroyed) Engine.roots.Add(gameObject);
+        }
+    }
+
+    public class RectTransform : Transform
+    {
+        public Vector2 sizeDelta = new Vector2(100, 100);
+        public Vector2 pivot = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
+        public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
+        public Vector2 anchoredPosition
+        {
+            get => new Vector2(localPosition.x, localPosition.y);
+            set => localPosition = new Vector3(value.x, value.y, localPosition.z);
+        }
+        public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
+        public Vector2 offsetMin { get; set; }
+        public Vector2 offsetMax { get; set; }
+        public void SetSizeWithCurrentAnchors(Axis axis, float size)
+        {
+            if (axis == Axis.Horizontal) sizeDelta = new Vector2(size, sizeDelta.y);
+            else sizeDelta = new Vector2(sizeDelta.x, size);
+        }
+        public enum Axis { Horizontal, Vertical }
+    }
+}

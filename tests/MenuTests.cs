@@ -1,0 +1,122 @@
+using Host;
+using UnityEngine;
+using Xunit;
+
+public class MenuTests : TestBase
+{
+    static PlayerSave Saved() => JsonUtility.FromJson<PlayerSave>(PlayerPrefs.GetString("PlayerSave", ""));
+
+    // Writes the profile, then starts the game again on it.
+    static void Restart(System.Action<PlayerSave> change)
+    {
+        change(PlayerSave.Ins);
+        PlayerSave.Ins.Save();
+        GameHost.Boot();
+    }
+
+    [Fact]
+    public void StartShowsTheSavedMoneyAndRank()
+    {
+        Restart(p => { p.dollar = 12345; p.gold = 67; p.exp = 600; });
+        string screen = GameHost.Show();
+        Assert.Contains("== WorldMapScene ==", screen);
+        Assert.Contains("Top menu: cash 12,345, gold 67, Rank 2", screen);
+        AudioSource music = SoundPlayer.Ins.GetComponents<AudioSource>()[1];
+        Assert.True(music.isPlaying);
+        Assert.EndsWith("MainTheme", music.clip.name);
+    }
+
+    [Fact]
+    public void ContinuedStreakOpensDailyBonusThatPaysOnce()
+    {
+        int today = Utils.GetCurrentDayOfYear();
+        Restart(p => { p.lastLoginDay = today - 1; p.loginStreak = 1; });
+        Assert.Equal(2, Saved().loginStreak);
+        Assert.Equal(today, Saved().lastLoginDay);
+        string screen = GameHost.Show();
+        Assert.Contains("open dialog DialogDailyBonus", screen);
+        Assert.Contains("Day2/Today: Today", screen);
+        long dollar = PlayerSave.Ins.dollar;
+        GameHost.Run("tap btnClaim");
+        Assert.Equal(dollar + 2000, Saved().dollar);
+        Assert.DoesNotContain("DialogDailyBonus", GameHost.Show());
+
+        GameHost.Run("tap btnDailyLogin");
+        Assert.Contains("not interactable", GameHost.Run("tap btnClaim"));
+        Assert.Equal(dollar + 2000, Saved().dollar);
+    }
+
+    [Fact]
+    public void StreakWrapsAfterTheLastDayAndRestartsAfterAGap()
+    {
+        int today = Utils.GetCurrentDayOfYear();
+        Restart(p => { p.lastLoginDay = today - 1; p.loginStreak = 7; });
+        Assert.Equal(1, Saved().loginStreak);
+        Assert.Contains("Day1/Today: Today", GameHost.Show());
+
+        Restart(p => { p.lastLoginDay = today - 3; p.loginStreak = 4; });
+        Assert.Equal(1, Saved().loginStreak);
+        Assert.DoesNotContain("DialogDailyBonus", GameHost.Show());
+    }
+
+    [Fact]
+    public void BackReturnsToThePreviousScreenAndExitsFromTheMap()
+    {
+        GameHost.Run("tap btnWeaponShop");
+        GameHost.Wait(1);
+        Assert.Contains("== WeaponShopScene ==", GameHost.Show());
+        GameHost.Run("tap btnPlusGold");
+        GameHost.Wait(1);
+        Assert.Contains("== StoreScene ==", GameHost.Show());
+
+        GameHost.Run("tap btnBack");
+        GameHost.Wait(1);
+        string screen = GameHost.Show();
+        Assert.Contains("== WeaponShopScene ==", screen);
+        Assert.DoesNotContain("== StoreScene ==", screen);
+        GameHost.Run("tap btnBack");
+        GameHost.Wait(1);
+        Assert.Contains("== WorldMapScene ==", GameHost.Show());
+        Assert.Contains("exit", GameHost.Run("tap btnBack"));
+    }
+
+    [Fact]
+    public void SoundSwitchSavesAndMutes()
+    {
+        GameHost.Run("tap btnSetting");
+        GameHost.Run("tap btnSound");
+        Assert.Contains("btnSound/text: Off", GameHost.Show());
+        Assert.False(Saved().soundOn);
+        Assert.True(SoundPlayer.Ins.getIsMuteSound());
+        GameHost.Run("tap btnCancel");
+        Assert.DoesNotContain("DialogSetting", GameHost.Show());
+
+        GameHost.Boot();
+        Assert.True(SoundPlayer.Ins.getIsMuteSound());
+        GameHost.Run("tap btnSetting");
+        Assert.Contains("btnSound/text: Off", GameHost.Show());
+    }
+
+    [Fact]
+    public void InviteClaimPaysOnceAndMovesToTheNextGoal()
+    {
+        PlayerSave.Ins.invitedFriendsCount = 3;
+        EventManager.fire(Constants.ZCEvent.ToInviteFriendScene.ToString());
+        GameHost.Wait(1);
+        Assert.Contains("Target2/FriendAmount: 3", GameHost.Show());
+        long gold = PlayerSave.Ins.gold;
+        GameHost.Run("tap btnClaim");
+        Assert.Equal(gold + 20, PlayerSave.Ins.gold);
+        Assert.Contains("txtRewardGold: 50", GameHost.Show());
+        GameHost.Run("tap btnClaim");
+        Assert.Contains("not interactable", GameHost.Run("tap btnClaim"));
+        Assert.Equal(gold + 70, PlayerSave.Ins.gold);
+        Assert.Equal(2, PlayerSave.Ins.claimedInviteFriendsCount);
+        GameHost.Wait(6);
+        Assert.Equal(gold + 70, Saved().gold);
+
+        GameHost.Run("offline");
+        GameHost.Run("tap btnInvite");
+        Assert.Contains("open dialog DialogOK", GameHost.Show());
+    }
+}

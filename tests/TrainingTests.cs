@@ -1,0 +1,55 @@
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+public class TrainingTests : TestBase
+{
+    [Fact]
+    public void CiviliansShotEndTheSessionAndTheDummiesShotArePaid()
+    {
+        long dollar = PlayerSave.Ins.dollar;
+        GameHost.Run("tap btnTraining");
+        GameHost.Wait(1);
+        Assert.Contains("Scene: Training", GameHost.Show());
+        Assert.False(GameObject.Find("HPAndArmor") != null || GameObject.Find("btnMedkit") != null);
+        // Fires only while a dummy stands in front of the gun (the nub at x 0).
+        for (int i = 0; i < 4000 && GameHost.Show().StartsWith("Scene: Training"); i++)
+        {
+            bool target = Object.FindObjectsOfType<Bia>().Any(b => b.transform.position.x == 0 && b.transform.position.y > -0.5f && !b.IsHitted());
+            GameHost.Run(target ? "hold btnFire" : "release btnFire");
+        }
+        int shot = MissionResultData.Ins.dummyShoted;
+        int reward = Configurator.Ins.GetRewardDollarForShotDummy(shot);
+        Assert.True(shot > 0);
+        Assert.Equal(dollar + reward, PlayerSave.Ins.dollar);
+        GameHost.Wait(1);
+        string screen = GameHost.Show();
+        Assert.Contains("Mission Training", screen);
+        Assert.Contains(": " + reward, screen);
+        Assert.Single(PlayerSave.Ins.listArchievement, a => a.type == Constants.ArchievementType.PlayTraining);
+
+        GameHost.Boot();
+        Assert.Equal(dollar + reward, PlayerSave.Ins.dollar);
+    }
+
+    [Fact]
+    public void FourthTrainingWithinTheIntervalOpensTheCountDown()
+    {
+        for (int i = 0; i < 3; i++)
+        {
+            GameHost.Run("tap btnTraining");
+            GameHost.Wait(1);
+            Assert.Contains("Scene: Training", GameHost.Show());
+            GameHost.Run("tap btnBack");
+            GameHost.Wait(1);
+        }
+        GameHost.Run("tap btnTraining");
+        GameHost.Wait(1.5f);
+        string screen = GameHost.Show();
+        Assert.Contains("Scene: Menu", screen);
+        Assert.Contains("TrainingCount: 0", screen);
+        Assert.Contains("open dialog DialogTrainingCountDown", screen);
+        Assert.Matches(@"CountDownTime: (60 : 00|59 : 5\d)", screen);
+    }
+}

@@ -1,0 +1,72 @@
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+using ArchievementType = Constants.ArchievementType;
+
+public class ZombieTests : TestBase
+{
+    // Menu -> quick play -> Fight -> tap to start: the first wave walks in.
+    static void StartMission()
+    {
+        GameHost.Run("tap btnQuickPlay");
+        GameHost.Wait(1);
+        GameHost.Run("tap btnFight");
+        GameHost.Wait(2);
+        GameHost.Run("tap TapToStart");
+    }
+
+    static int Progress(ArchievementType type) =>
+        PlayerSave.Ins.listArchievement.Where(a => a.type == type).Sum(a => a.process);
+
+    [Fact]
+    public void MissionLostToZombieHitsPaysTheFailedReward()
+    {
+        long dollar = PlayerSave.Ins.dollar;
+        long gold = PlayerSave.Ins.gold;
+        StartMission();
+        Player player = GameObject.Find("PlayerContainer").GetComponent<Player>();
+        for (int i = 0; i < 120 && player.IsAlive(); i++)
+        {
+            GameHost.Wait(1);
+        }
+        Assert.False(player.IsAlive());
+        Assert.Contains("Mission Failed", GameHost.Show());
+        MapDataParser.Map map = Configurator.Ins.GetMapData(MissionResultData.Ins.missionNum);
+        int failedDollar = (int)(map.reward.dollar * Configurator.Ins.GetFailedMissionRewardDollarMul());
+        Assert.Equal(dollar + failedDollar, PlayerSave.Ins.dollar);
+        Assert.Equal(gold, PlayerSave.Ins.gold);
+        Assert.False(MissionResultData.Ins.isWin);
+        Assert.Equal(0, MissionResultData.Ins.zombieKilled);
+        GameHost.Wait(6.5f);
+        string screen = GameHost.Show();
+        Assert.Contains("Scene: Menu", screen);
+        Assert.Contains("Mission Failed", screen);
+    }
+
+    static void Shoot()
+    {
+        GameHost.Run("hold btnFire");
+        GameHost.Run("release btnFire");
+    }
+
+    [Fact]
+    public void HeadShotIsCounted()
+    {
+        StartMission();
+        GameHost.Wait(3);
+        BaseZombie zombie = Object.FindObjectsOfType<BaseZombie>().OrderBy(z => z.transform.position.sqrMagnitude).First();
+        float hp = zombie.GetCurrentHP();
+        GameObject.Find("PlayerContainer").transform.LookAt(zombie.transform.Find("Body").position);
+        Shoot();
+        GameHost.Wait(1);
+        Assert.True(zombie.GetCurrentHP() < hp);
+        Assert.Equal(0, Progress(ArchievementType.HeadShot));
+
+        GameObject.Find("PlayerContainer").transform.LookAt(zombie.transform.Find("Head").position);
+        Shoot();
+        GameHost.Wait(1);
+        Assert.Equal(1, Progress(ArchievementType.HeadShot));
+        Assert.NotNull(GameObject.Find("HeadShot(Clone)"));
+    }
+}
