@@ -20,7 +20,9 @@ namespace Host
                 d.txtAmount = Cx("Amount", go.transform);
                 d.txtPrice = Cx("Price", go.transform);
                 d.btnYes = Btn("btnYes", go.transform);
+                Txt("Label", d.btnYes.transform, "Yes");
                 d.btnNo = Btn("btnNo", go.transform);
+                Txt("Label", d.btnNo.transform, "No");
                 return go;
             });
             Engine.RegisterPrefab("UI/Chest", () =>
@@ -36,7 +38,9 @@ namespace Host
             {
                 GameObject go = Go("DialogOfferWallFailed");
                 Txt("Desc", go.transform, "No gold was earned from the offer wall");
-                go.AddComponent<DialogOfferWallFailed>().btnOK = Btn("btnOK", go.transform);
+                DialogOfferWallFailed d = go.AddComponent<DialogOfferWallFailed>();
+                d.btnOK = Btn("btnOK", go.transform);
+                Txt("Label", d.btnOK.transform, "OK");
                 return go;
             });
         }
@@ -97,9 +101,10 @@ namespace Host
             Cx("GrenadeAmount", s.item);
             Cx("MedKitAmount", s.item);
             Transform items = Go("ItemContainer", s.item).transform;
-            for (int i = 0; i < Configurator.Ins.GetItemList().Count; i++)
+            // The art shows which item a row sells; here a label does.
+            foreach (ItemInfo info in Configurator.Ins.GetItemList())
             {
-                ShopRow("Item" + i, items);
+                Txt("Name", ShopRow("Item" + items.childCount, items), info.name.ToString());
             }
 
             s.cash = Go("Cash", t, false).transform;
@@ -127,13 +132,14 @@ namespace Host
         }
 
         // A row bought by tapping it: Icon, Amount, Price and a Bonus under a tag the code hides when there is no bonus.
-        static void ShopRow(string name, Transform parent)
+        static Transform ShopRow(string name, Transform parent)
         {
             Button b = Btn(name, parent);
             Img("Icon", b.transform);
             Cx("Amount", b.transform);
             Cx("Price", b.transform);
             Cx("Bonus", Img("BonusTag", b.transform).transform);
+            return b.transform;
         }
 
         static void BuildMissionResult(Transform canvas)

@@ -99,6 +99,8 @@ namespace Host
         static void Training()
         {
             MissionScene.BuildPlayerAndHud();
+            // Training starts at once: no tap-to-start.
+            IngameHUD.Ins.Tuts.gameObject.SetActive(false);
             GameObject goNubs = Build.Go("Nubs");
             Transform[] nubs = new Transform[5];
             for (int i = 0; i < nubs.Length; i++)

@@ -21,9 +21,33 @@ public class MenuTests : TestBase
         string screen = GameHost.Show();
         Assert.Contains("== WorldMapScene ==", screen);
         Assert.Contains("Top menu: cash 12,345, gold 67, Rank 2", screen);
+        Assert.DoesNotContain("DialogFirstTimeCharge", screen);
         AudioSource music = SoundPlayer.Ins.GetComponents<AudioSource>()[1];
         Assert.True(music.isPlaying);
         Assert.EndsWith("MainTheme", music.clip.name);
+    }
+
+    [Fact]
+    public void PastTheTutorialTheMapOffersFinishedAndNextMissionsAndPromotesTheFirstCharge()
+    {
+        Restart(p => p.listFinishedMissionsIdx.AddRange(new[] { 0, 1 }));
+        string screen = GameHost.Show();
+        Assert.Contains("P_Hospital/LevelChoose(Clone)/Level: 3", screen);
+        Assert.DoesNotContain("P_Mall", screen);
+        Assert.Contains("open dialog DialogFirstTimeCharge", screen);
+        GameHost.Run("tap btnClose");
+        GameHost.Run("tap btnSetting");
+        GameHost.Run("tap btnAccept");
+        GameHost.Wait(1);
+        screen = GameHost.Show();
+        Assert.Contains("== WorldMapScene ==", screen);
+        Assert.DoesNotContain("DialogFirstTimeCharge", screen);
+
+        GameHost.Run("tap btnQuickPlay");
+        GameHost.Wait(1);
+        GameHost.Run("tap btnFight");
+        GameHost.Wait(2);
+        Assert.StartsWith("Scene: Hospital", GameHost.Show());
     }
 
     [Fact]

@@ -143,4 +143,56 @@ public class MissionTests : TestBase
         z.speed = 0;
         return z;
     }
+
+    [Fact]
+    public void ZombieHitsTakeArmourFirstThenHP()
+    {
+        PlayerSave.Ins.armorRemainHP = 30;
+        ToMission();
+        GameHost.Run("tap TapToStart");
+        Player p = Player();
+        for (int i = 0; i < 600 && p.GetCurHP() > 50; i++)
+        {
+            GameHost.Wait(1 / 30f);
+            Assert.True(PlayerSave.Ins.armorRemainHP == 0 || p.GetCurHP() == 100);
+        }
+        // Walkers hit for 20: 30 armour leaves 10 of the second hit to the HP.
+        Assert.Equal(0, PlayerSave.Ins.armorRemainHP);
+        Assert.Equal(10f, (100 - p.GetCurHP()) % 20);
+        GameHost.Wait(6);
+        Assert.Equal(0, ReloadSave().armorRemainHP);
+    }
+
+    [Fact]
+    public void BuyAmmoButtonBuysAPack()
+    {
+        GunConfigurator cfg = Configurator.Ins.GetGunConfig(ZCGun.Glock);
+        long dollar = PlayerSave.Ins.dollar;
+        int reserve = Reserve(ZCGun.Glock).currentBullet;
+        ToMission();
+        GameHost.Run("tap btnBuyAmmo");
+        Assert.Equal(dollar - cfg.bulletPrice, PlayerSave.Ins.dollar);
+        Assert.Equal(reserve + cfg.bulletPack, Reserve(ZCGun.Glock).currentBullet);
+        Assert.Contains("Ammo2: " + (reserve + cfg.bulletPack), GameHost.Show());
+        // Without the money, nothing is bought.
+        PlayerSave.Ins.dollar = cfg.bulletPrice - 1;
+        GameHost.Run("tap btnBuyAmmo");
+        Assert.Equal(reserve + cfg.bulletPack, Reserve(ZCGun.Glock).currentBullet);
+    }
+
+    [Fact]
+    public void ChangeWeaponSwapsSlotsAndLauncherCoolsDown()
+    {
+        PlayerSave.Ins.GetListGunSave().Add(new GunSave(ZCGun.M4A1VIP, true, 0, 90, 2));
+        ToMission();
+        Assert.Null(GameHost.Find("btnGrenadeLaunch"));
+        GameHost.Run("tap btnChangeWeapon");
+        GameHost.Wait(1.5f);
+        Assert.Equal(ZCGun.M4A1VIP, Player().GetUsingGunName());
+        Assert.Contains("Ammo1: 30/", GameHost.Show());
+        GameHost.Run("tap btnGrenadeLaunch");
+        Assert.Contains("not interactable", GameHost.Run("tap btnGrenadeLaunch"));
+        GameHost.Wait(5);
+        Assert.Equal("", GameHost.Run("tap btnGrenadeLaunch"));
+    }
 }

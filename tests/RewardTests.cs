@@ -42,7 +42,8 @@ public class RewardTests : TestBase
         Assert.Contains("MissionDollar: 300", screen);
         Assert.Contains("TotalDollar/Price: 600", screen);
         Assert.Contains("TotalExp/Price: 80", screen);
-        Assert.DoesNotContain("Gold", screen.Substring(0, screen.IndexOf("Top menu")));
+        Assert.DoesNotContain("MissionGold", screen);
+        Assert.DoesNotContain("TotalGold", screen);
         GameHost.Run("tap btnOK");
         screen = GameHost.Show();
         Assert.DoesNotContain("MissionResultScene", screen);

@@ -35,7 +35,7 @@ public class ShopTests : TestBase
         Assert.Contains("btnEquip/Label: Buy", GameHost.Show());
         Assert.Contains("btnEquip/Price: 15,000", GameHost.Show());
         string screen = Tap("btnEquip");
-        Assert.Contains("open dialog", screen);
+        Assert.Contains("Not enough dollars", screen);
         Assert.Null(PlayerSave.Ins.GetGunSave(ZCGun.M4A1));
         Assert.Equal(14999, PlayerSave.Ins.dollar);
 
@@ -152,7 +152,7 @@ public class ShopTests : TestBase
     {
         OpenInventory();
         string screen = Tap("ArmorContainer/btnUpgrade");
-        Assert.Contains("open dialog", screen);
+        Assert.Contains("Not enough gold", screen);
         Assert.Equal(1, PlayerSave.Ins.armorLevelNum);
         Assert.Equal(100, PlayerSave.Ins.gold);
 

@@ -48,10 +48,11 @@ public class StoreTests : TestBase
         screen = Buy("Boost4/btnBuy");
         Assert.Equal(20, PlayerSave.Ins.gold);
         Assert.Equal(dmg + 5, PlayerSave.Ins.boostDmgNum);
-        Assert.Contains("open dialog", screen.Substring(screen.IndexOf("BoostContainer")));
+        Assert.Contains("open dialog DialogYesNo", screen);
 
+        GameHost.Run("tap btnNo");
         GameHost.Run("tap tabItem");
-        Buy("Item1");
+        Assert.Contains("open dialog DialogYesNo", Buy("Item1"));
         Assert.Equal(20, PlayerSave.Ins.gold);
         Assert.Equal(grenades + 3, PlayerSave.Ins.grenadeNum);
     }
@@ -72,8 +73,8 @@ public class StoreTests : TestBase
     {
         long gold = PlayerSave.Ins.gold;
         OpenStore("tabGold");
-        Assert.Contains("Gold0/Price: US$1.99", GameHost.Show());
-        GameHost.Run("tap Gold0");
+        Assert.Contains("GoldContainer/0/Price: US$1.99", GameHost.Show());
+        GameHost.Run("tap GoldContainer/0");
         GameHost.Wait(1);
         Assert.Equal(gold, PlayerSave.Ins.gold);
         Assert.False(PlayerSave.Ins.chargedFirstTime);
@@ -87,15 +88,18 @@ public class StoreTests : TestBase
         long dollar = PlayerSave.Ins.dollar;
         obey.quiet.PayApi.AnswerPaid = true;
         OpenStore("tabGold");
-        GameHost.Run("tap Gold1");
+        GameHost.Run("tap GoldContainer/1");
         GameHost.Wait(1);
         Assert.Equal(gold + 220, Saved().gold);
         Assert.NotNull(PlayerSave.Ins.GetGunSave(Constants.ZCGun.M4A1VIP));
         Assert.Contains("VIP weapon", GameHost.Show());
         GameHost.Run("tap btnOK");
+        // The charge counts for the Charge quest and achievement.
+        Assert.Equal(1, MissionHandler.Ins.GetPlayerQuest().Find(q => q.questType == Constants.QuestType.Charge).currentCount);
+        Assert.Equal(1, PlayerSave.Ins.listArchievement.Find(a => a.type == Constants.ArchievementType.Charge).process);
 
         GameHost.Run("tap tabCash");
-        GameHost.Run("tap Cash0");
+        GameHost.Run("tap CashContainer/0");
         GameHost.Wait(1);
         Assert.Equal(dollar + 10000, Saved().dollar);
         Assert.Single(PlayerSave.Ins.GetListGunSave().FindAll(g => g.gunName == Constants.ZCGun.M4A1VIP));
@@ -111,6 +115,7 @@ public class StoreTests : TestBase
         string output = GameHost.Run("touch 960 48");
         GameHost.Wait(0.5f);
         Assert.Contains("video 25", output);
+        Assert.Contains("[toast] Congratulation! Get 50 gold", output);
         Assert.Equal(gold + 50, Saved().gold);
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Host;
 using UnityEngine;
@@ -12,16 +13,20 @@ public class TrainingTests : TestBase
         GameHost.Run("tap btnTraining");
         GameHost.Wait(1);
         Assert.Contains("Scene: Training", GameHost.Show());
-        Assert.False(GameObject.Find("HPAndArmor") != null || GameObject.Find("btnMedkit") != null);
-        // Fires only while a dummy stands in front of the gun (the nub at x 0).
-        for (int i = 0; i < 4000 && GameHost.Show().StartsWith("Scene: Training"); i++)
+        Assert.False(GameObject.Find("HPAndArmor") != null || GameObject.Find("btnMedkit") != null || GameObject.Find("btnGrenade") != null);
+        // Shoots two soldiers, then only civilians, whenever one stands in front of the gun (the nub at x 0).
+        HashSet<Bia> soldiersHit = new HashSet<Bia>();
+        for (int i = 0; i < 6000 && GameHost.Show().StartsWith("Scene: Training"); i++)
         {
-            bool target = Object.FindObjectsOfType<Bia>().Any(b => b.transform.position.x == 0 && b.transform.position.y > -0.5f && !b.IsHitted());
+            Bia[] bias = Object.FindObjectsOfType<Bia>();
+            soldiersHit.UnionWith(bias.Where(b => b.IsHitted() && !b.IsCivilian()));
+            bool target = bias.Any(b => b.transform.position.x == 0 && b.transform.position.y > -0.5f && !b.IsHitted()
+                && b.IsCivilian() == soldiersHit.Count >= 2);
             GameHost.Run(target ? "hold btnFire" : "release btnFire");
         }
         int shot = MissionResultData.Ins.dummyShoted;
+        Assert.Equal(2, shot);
         int reward = Configurator.Ins.GetRewardDollarForShotDummy(shot);
-        Assert.True(shot > 0);
         Assert.Equal(dollar + reward, PlayerSave.Ins.dollar);
         GameHost.Wait(1);
         string screen = GameHost.Show();

@@ -60,13 +60,16 @@ public class ZombieTests : TestBase
         GameObject.Find("PlayerContainer").transform.LookAt(zombie.transform.Find("Body").position);
         Shoot();
         GameHost.Wait(1);
-        Assert.True(zombie.GetCurrentHP() < hp);
+        float afterBody = zombie.GetCurrentHP();
+        Assert.True(afterBody < hp);
         Assert.Equal(0, Progress(ArchievementType.HeadShot));
 
         GameObject.Find("PlayerContainer").transform.LookAt(zombie.transform.Find("Head").position);
         Shoot();
         GameHost.Wait(1);
         Assert.Equal(1, Progress(ArchievementType.HeadShot));
+        // A head takes twice the body's damage.
+        Assert.Equal(2 * (hp - afterBody), afterBody - zombie.GetCurrentHP(), 3);
         Assert.NotNull(GameObject.Find("HeadShot(Clone)"));
     }
 }

@@ -86,6 +86,8 @@ public class TapjoyHandler : MonoBehaviour
 
     void HandleVideoComplete(TJPlacement placement)
     {
+        // After a reconnect the balance answer has already moved the tap action to preUserTapAction.
+        if (userTapAction == Constants.Tapjoy_UserTapAction.None) userTapAction = preUserTapAction;
         if (userTapAction == Constants.Tapjoy_UserTapAction.TapOpenChest || userTapAction == Constants.Tapjoy_UserTapAction.TapWatchVideoForEnterTraining)
         {
             if (userTapAction == Constants.Tapjoy_UserTapAction.TapOpenChest)
@@ -179,6 +181,10 @@ public class TapjoyHandler : MonoBehaviour
             if (callBack != null)
             {
                 callBack(Constants.Error.Tapjoy_ContentNotAvailable);
+            }
+            else // just connected: show it once its content is ready
+            {
+                requestViewWhenContentReady = placementToShow;
             }
         }
     }

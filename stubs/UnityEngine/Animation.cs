@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -11,9 +10,6 @@ namespace UnityEngine
         public float time;
         public string functionName;
         public string stringParameter;
-        public float floatParameter;
-        public int intParameter;
-        public Object objectReferenceParameter;
         public AnimationEvent() { }
         public AnimationEvent(float time, string functionName) { this.time = time; this.functionName = functionName; }
     }
@@ -21,12 +17,9 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         public int shortNameHash { get; internal set; }
-        public int fullPathHash { get; internal set; }
-        public int nameHash => fullPathHash;
         public float normalizedTime { get; internal set; }
         public float length { get; internal set; }
-        public bool loop { get; internal set; }
-        public bool IsName(string name) => Animator.StringToHash(name) == shortNameHash || Animator.StringToHash(name) == fullPathHash;
+        public bool IsName(string name) => Animator.StringToHash(name) == shortNameHash;
     }
 
     public sealed class Animator : Behaviour
@@ -40,7 +33,6 @@ namespace UnityEngine
         float stateTime;
         int nextEvent, entries;
         public float speed = 1f;
-        public bool applyRootMotion;
 
         // Host side: one state of the table. A state with length > 0 goes to `next` when it ends.
         public void AddState(string name, float length = 0, string next = "Idle", params AnimationEvent[] events)
@@ -67,18 +59,10 @@ namespace UnityEngine
             string state = name.StartsWith("Trigger") ? name.Substring("Trigger".Length) : name;
             if (states.TryGetValue(state, out State s)) Enter(s);
         }
-        public void SetTrigger(int id) { }
-        public void ResetTrigger(string name) { }
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0)
-        {
-            if (states.TryGetValue(stateName, out State s)) { Enter(s); stateTime = s.length * normalizedTime; }
-        }
         public void SetFloat(string name, float value) => parameters[name] = value;
         public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
         public void SetBool(string name, bool value) => parameters[name] = value;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
         public void SetInteger(string name, int value) => parameters[name] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
@@ -86,9 +70,7 @@ namespace UnityEngine
             return new AnimatorStateInfo
             {
                 shortNameHash = StringToHash(current.name),
-                fullPathHash = StringToHash("Base Layer." + current.name),
                 length = current.length,
-                loop = current.length <= 0,
                 normalizedTime = current.length > 0 ? stateTime / current.length : 0,
             };
         }
@@ -107,15 +89,7 @@ namespace UnityEngine
 
         void Fire(AnimationEvent e)
         {
-            foreach (MonoBehaviour mb in gameObject.GetComponents<MonoBehaviour>())
-            {
-                MethodInfo m = Engine.FindMethod(mb.GetType(), e.functionName, false);
-                if (m == null) continue;
-                Type p = m.GetParameters().FirstOrDefault()?.ParameterType;
-                object arg = p == null ? null : p == typeof(string) ? e.stringParameter : p == typeof(float) ? e.floatParameter
-                    : p == typeof(int) ? e.intParameter : p == typeof(AnimationEvent) ? e : (object)e.objectReferenceParameter;
-                Engine.CallMessage(mb, e.functionName, arg, true);
-            }
+            foreach (MonoBehaviour mb in gameObject.GetComponents<MonoBehaviour>()) Engine.CallMessage(mb, e.functionName, e.stringParameter, true);
         }
     }
 }

@@ -44,8 +44,6 @@ namespace UnityEngine
         }
         public static T[] FindObjectsOfTypeAll<T>() where T : Object => Engine.FindAll(typeof(T), true).Cast<T>().ToArray();
         public static Object[] FindObjectsOfTypeAll(Type type) => Engine.FindAll(type, true).ToArray();
-        public static void UnloadUnusedAssets() { }
-        public static void UnloadAsset(Object assetToUnload) { }
     }
 
     public class TextAsset : Object
@@ -62,7 +60,6 @@ namespace UnityEngine
     public sealed class Font : Object
     {
         public Font() { }
-        public Font(string name) { this.name = name; }
     }
 
     public sealed class AudioClip : Object
@@ -70,28 +67,18 @@ namespace UnityEngine
         public float length { get; internal set; } = 1f;
     }
 
-    public static class AudioListener
-    {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
-    }
-
     public sealed class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop, mute, playOnAwake = true;
-        public float volume = 1f, pitch = 1f, spatialBlend, time;
+        public bool loop, mute;
+        public float volume = 1f;
         public bool isPlaying { get; private set; }
         // What PlayOneShot was given (the stand-in's record of what played).
         public readonly List<AudioClip> oneShots = new List<AudioClip>();
         public void Play() => isPlaying = clip != null;
-        public void Play(ulong delay) => Play();
         public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
-        public void UnPause() => isPlaying = clip != null;
         public void PlayOneShot(AudioClip c) => oneShots.Add(c);
         public void PlayOneShot(AudioClip c, float volumeScale) => oneShots.Add(c);
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
     }
 
     // No network exists: http(s) ends at once with an error; file:// reads the file.

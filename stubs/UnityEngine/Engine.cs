@@ -90,7 +90,6 @@ namespace UnityEngine
                 live.RemoveAll(c => c.destroyed);
                 foreach (MonoBehaviour mb in Behaviours())
                     if (mb.onEnabled && !mb.started) { mb.started = true; CallMessage(mb, "Start"); }
-                foreach (MonoBehaviour mb in Behaviours()) if (mb.started && mb.onEnabled) CallMessage(mb, "FixedUpdate");
                 foreach (Rigidbody rb in Active<Rigidbody>()) rb.Simulate(Time.deltaTime);
                 foreach (MonoBehaviour mb in Behaviours()) if (mb.started && mb.onEnabled) CallMessage(mb, "Update");
                 RunTimers();

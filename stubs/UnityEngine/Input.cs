@@ -56,24 +56,13 @@ namespace UnityEngine
         }
 
         public static int touchCount => current.Length;
-        public static Touch[] touches => (Touch[])current.Clone();
         public static Touch GetTouch(int index) => current[index];
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool touchSupported => true;
         public static bool GetKeyDown(KeyCode k) => down.Contains(k) || (k == KeyCode.Mouse0 && mouseDown);
         public static bool GetKey(KeyCode k) => down.Contains(k) || (k == KeyCode.Mouse0 && mouseDown);
         public static bool GetKeyUp(KeyCode k) => up.Contains(k) || (k == KeyCode.Mouse0 && mouseUp);
-        public static bool anyKeyDown => down.Count > 0 || mouseDown;
-        public static bool anyKey => anyKeyDown;
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
         public static bool GetMouseButton(int button) => button == 0 && mouseDown;
         public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
         public static Vector3 mousePosition { get; private set; }
-        public static float GetAxis(string axisName) => 0f;
-        public static float GetAxisRaw(string axisName) => 0f;
-        public static bool GetButtonDown(string buttonName) => false;
-        public static bool GetButton(string buttonName) => false;
-        public static bool GetButtonUp(string buttonName) => false;
-        public static Vector3 acceleration => Vector3.zero;
     }
 }

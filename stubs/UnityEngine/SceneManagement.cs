@@ -8,9 +8,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public bool isLoaded => !string.IsNullOrEmpty(name);
-        public bool IsValid() => isLoaded;
-        public int buildIndex => -1;
     }
 
     public static class SceneManager
