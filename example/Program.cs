@@ -16,6 +16,11 @@ namespace Host
                 try
                 {
                     Console.Write(GameHost.Run(line));
+                    // A person takes a moment between commands: let a screen's fade finish.
+                    if (!line.StartsWith("show") && !line.StartsWith("wait"))
+                    {
+                        GameHost.Wait(1f);
+                    }
                 }
                 catch (Exception e)
                 {

@@ -30,7 +30,6 @@ public class BaseZombie : MonoBehaviour
     void Awake()
     {
         curHP = hp;
-        zombieName = Controller.Ins.GetZombie(gameObject.name);
         foreach (Transform child in transform)
         {
             Collider col = child.GetComponent<Collider>();
@@ -40,6 +39,11 @@ public class BaseZombie : MonoBehaviour
             }
         }
         EventManager.registerIfNotRegister(ZCEvent.GunHit.ToString(), OnGunHit);
+    }
+
+    void Start()
+    {
+        zombieName = Controller.Ins.GetZombie(gameObject.name);
     }
 
     void OnDestroy()

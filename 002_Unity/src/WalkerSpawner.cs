@@ -47,26 +47,24 @@ public class WalkerSpawner : MonoBehaviour
     private void SpawnNextWave()
     {
         waveIdx++;
-        List<ZCZombie> wave = new List<ZCZombie>();
+        int i = 0;
+        bool hasBoomer = false;
         foreach (MapDataParser.SpawnData.Spawn spawn in waves[waveIdx].zombies)
         {
-            for (int n = 0; n < spawn.count; n++)
+            ZCZombie zombieName = (ZCZombie)System.Enum.Parse(typeof(ZCZombie), spawn.zombie);
+            hasBoomer |= zombieName == ZCZombie.Boomer;
+            for (int n = 0; n < spawn.count; n++, i++)
             {
-                wave.Add((ZCZombie)System.Enum.Parse(typeof(ZCZombie), spawn.zombie));
+                Transform point = spawnPoints[i % spawnPoints.Length];
+                GameObject goZombie = Instantiate(ResourceLoader.Ins.GetMiscResource(Prop.Ins.GetResourceName(zombieName).ToString())) as GameObject;
+                // Zombies sharing a point line up behind it.
+                goZombie.transform.position = point.position + point.forward * (-spawnSpacing * (i / spawnPoints.Length));
+                BaseZombie zombie = goZombie.GetComponent<BaseZombie>();
+                Controller.Ins.SetZombieInfo(zombie, zombieName);
+                aliveZombies.Add(zombie);
             }
         }
-        for (int i = 0; i < wave.Count; i++)
-        {
-            Transform point = spawnPoints[i % spawnPoints.Length];
-            string resName = Prop.Ins.GetResourceName(wave[i]).ToString();
-            GameObject goZombie = Instantiate(ResourceLoader.Ins.GetMiscResource(resName)) as GameObject;
-            // Zombies sharing a point line up behind it.
-            goZombie.transform.position = point.position + point.forward * (-spawnSpacing * (i / spawnPoints.Length));
-            BaseZombie zombie = goZombie.GetComponent<BaseZombie>();
-            Controller.Ins.SetZombieInfo(zombie, wave[i]);
-            aliveZombies.Add(zombie);
-        }
-        ZCSound spawnSound = wave.Contains(ZCZombie.Boomer) ? ZCSound.ZombieSpawnBoomer : ZCSound.ZombieSpawn1 + Random.Range(0, 4);
+        ZCSound spawnSound = hasBoomer ? ZCSound.ZombieSpawnBoomer : ZCSound.ZombieSpawn1 + Random.Range(0, 4);
         SoundPlayer.Ins.playSound(spawnSound.ToString(), false, false);
     }
 
