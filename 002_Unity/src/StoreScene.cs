@@ -26,8 +26,8 @@ public class StoreScene : MonoBehaviour {
         Constants.BoostItem.FireRate
     };
 
-    // Awake, not Start: the tab listeners must be in place when ToStore switches a tab on the first opening.
-    void Awake () {
+    // Use this for initialization
+    void Start () {
         InitIAP();
 		//Init Boost menu
 		InitBoosts();

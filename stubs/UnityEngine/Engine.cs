@@ -88,8 +88,7 @@ namespace UnityEngine
                     else Guard(() => g.SendMessage(m.method, m.arg));
                 }
                 live.RemoveAll(c => c.destroyed);
-                foreach (MonoBehaviour mb in Behaviours())
-                    if (mb.onEnabled && !mb.started) { mb.started = true; CallMessage(mb, "Start"); }
+                RunStarts();
                 foreach (Rigidbody rb in Active<Rigidbody>()) rb.Simulate(Time.deltaTime);
                 foreach (MonoBehaviour mb in Behaviours()) if (mb.started && mb.onEnabled) CallMessage(mb, "Update");
                 RunTimers();
@@ -97,6 +96,8 @@ namespace UnityEngine
                     if (!c.done && c.frame < Time.frameCount && Ready(c)) Advance(c);
                 foreach (Animator a in Active<Animator>()) if (a.enabled) a.Advance(Time.deltaTime);
                 if (FrameTick != null) foreach (Action tick in FrameTick.GetInvocationList()) Guard(tick);
+                // As in Unity, a behaviour enabled during this frame starts before its first LateUpdate.
+                RunStarts();
                 foreach (MonoBehaviour mb in Behaviours()) if (mb.started && mb.onEnabled) CallMessage(mb, "LateUpdate");
                 foreach (Coroutine c in coroutines.ToList())
                     if (!c.done && c.wait is WaitForEndOfFrame) Advance(c);
@@ -112,6 +113,12 @@ namespace UnityEngine
             }
             finally { inStep = false; }
             if (pendingScene != null) { string s = pendingScene; pendingScene = null; LoadScene(s); }
+        }
+
+        static void RunStarts()
+        {
+            foreach (MonoBehaviour mb in Behaviours())
+                if (mb.onEnabled && !mb.started) { mb.started = true; CallMessage(mb, "Start"); }
         }
 
         static List<MonoBehaviour> Behaviours() => live.OfType<MonoBehaviour>().ToList();
