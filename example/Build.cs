@@ -26,6 +26,12 @@ namespace Host
             return t;
         }
 
+        // The CText of a Txt object.
+        public static CText Cx(string name, Transform parent, string text = "")
+        {
+            return Txt(name, parent, text).GetComponent<CText>();
+        }
+
         public static Button Btn(string name, Transform parent)
         {
             GameObject go = Go(name, parent);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -156,8 +157,8 @@ namespace Host
                 GameObject go = Find(p[1]);
                 if (go == null)
                     return "no active object: " + p[1] + "\n";
-                if (cmd == "drag" && Num(p, 2) == null)
-                    return "usage: drag PATH DX\n";
+                if (cmd == "drag" && Num((p.Length > 2 ? p[2] : string.Empty).Split(' '), 0) == null)
+                    return "usage: drag PATH DX [DY]\n";
                 string error = Act(cmd, go, p.Length > 2 ? p[2] : string.Empty);
                 if (error != null)
                     return error;
@@ -191,8 +192,6 @@ namespace Host
                             h.OnPointerDown(e);
                         foreach (IPointerUpHandler h in components.OfType<IPointerUpHandler>())
                             h.OnPointerUp(e);
-                        foreach (IPointerClickHandler h in components.OfType<IPointerClickHandler>())
-                            h.OnPointerClick(e);
                     }
                     break;
                 case "hold":
@@ -204,7 +203,8 @@ namespace Host
                         h.OnPointerUp(e);
                     break;
                 case "drag":
-                    e.delta = new Vector2(float.Parse(arg, CultureInfo.InvariantCulture), 0);
+                    string[] dxy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                    e.delta = new Vector2(float.Parse(dxy[0], CultureInfo.InvariantCulture), dxy.Length > 1 ? float.Parse(dxy[1], CultureInfo.InvariantCulture) : 0);
                     foreach (IDragHandler h in components.OfType<IDragHandler>())
                         h.OnDrag(e);
                     break;
@@ -254,20 +254,30 @@ namespace Host
         static void Section(StringBuilder sb, string title, Transform t, Transform skip, bool always)
         {
             StringBuilder lines = new StringBuilder();
-            Texts(lines, t, t.name, skip);
+            List<Transform> controls = new List<Transform>();
+            Texts(lines, t, t.name, skip, controls);
+            // What tap/hold/drag can reach: the name, or parent/name where the name repeats; "(off)" when not interactable.
+            if (controls.Count > 0)
+                lines.Append("  controls: " + string.Join(", ", controls.Select(c => (controls.Count(o => o.name == c.name) > 1 || char.IsDigit(c.name[0]) ? c.parent.name + "/" : "")
+                    + c.name + (c.GetComponent<Selectable>() != null && !c.GetComponent<Selectable>().interactable ? " (off)" : ""))) + "\n");
             if (always || lines.Length > 0)
                 sb.Append("== " + title + " ==\n").Append(lines);
         }
 
-        static void Texts(StringBuilder sb, Transform t, string path, Transform skip)
+        static void Texts(StringBuilder sb, Transform t, string path, Transform skip, List<Transform> controls)
         {
             if (t == skip || !t.gameObject.activeInHierarchy)
                 return;
+            if (t.GetComponents<Component>().Any(c => c is Button || c is Toggle || c is IPointerDownHandler || (c is IDragHandler && !(c is Slider))))
+                controls.Add(t);
             Text text = t.GetComponent<Text>();
             if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
                 sb.Append("  " + path + ": " + text.text.Replace("\n", " ") + "\n");
+            Slider slider = t.GetComponent<Slider>();
+            if (slider != null)
+                sb.Append("  " + path + ": " + slider.value.ToString("0.##", CultureInfo.InvariantCulture) + " of " + slider.maxValue.ToString("0.##", CultureInfo.InvariantCulture) + "\n");
             foreach (Transform child in t)
-                Texts(sb, child, path + "/" + child.name, skip);
+                Texts(sb, child, path + "/" + child.name, skip, controls);
         }
 
         // An active object by name (depth-first over the roots), or by a path below such an object.

@@ -15,7 +15,7 @@ namespace Host
             {
                 GameObject go = Go("DialogOK");
                 DialogOK d = go.AddComponent<DialogOK>();
-                d.desc = Txt("Desc", go.transform).GetComponent<CText>();
+                d.desc = Cx("Desc", go.transform);
                 d.btnOK = Btn("btnOK", go.transform);
                 return go;
             });
@@ -23,7 +23,7 @@ namespace Host
             {
                 GameObject go = Go("DialogYesNo");
                 DialogYesNo d = go.AddComponent<DialogYesNo>();
-                d.desc = Txt("Desc", go.transform).GetComponent<CText>();
+                d.desc = Cx("Desc", go.transform);
                 d.btnYes = Btn("btnYes", go.transform);
                 d.btnNo = Btn("btnNo", go.transform);
                 return go;
@@ -93,9 +93,9 @@ namespace Host
         {
             GameObject go = Go("TopMenu", Go("StaticLayer", canvas).transform, false);
             TopMenu m = go.AddComponent<TopMenu>();
-            m.txtDollar = Txt("txtDollar", go.transform).GetComponent<CText>();
-            m.txtGold = Txt("txtGold", go.transform).GetComponent<CText>();
-            m.txtRank = Txt("txtRank", go.transform).GetComponent<CText>();
+            m.txtDollar = Cx("txtDollar", go.transform);
+            m.txtGold = Cx("txtGold", go.transform);
+            m.txtRank = Cx("txtRank", go.transform);
             m.btnBack = Btn("btnBack", go.transform);
             m.btnSetting = Btn("btnSetting", go.transform);
             m.btnFreeGold = Btn("btnFreeGold", go.transform);
@@ -112,10 +112,10 @@ namespace Host
             Transform t = go.transform;
             Btn("btnWeaponShop", t);
             Btn("btnStore", t);
-            Go("ExclamationMark", Btn("btnQuest", t).transform);
+            Txt("ExclamationMark", Btn("btnQuest", t).transform, "!");
             Btn("btnTraining", t);
             Txt("TrainingCount", t);
-            Go("ExclamationMark", Btn("btnArchievement", t).transform);
+            Txt("ExclamationMark", Btn("btnArchievement", t).transform, "!");
             Btn("btnInviteFriend", t);
             Btn("btnEvent", t);
             Btn("btnTest", t);
@@ -146,7 +146,7 @@ namespace Host
                 Txt("GoldReward", target);
             }
             s.slider = Go("Slider", t).AddComponent<Slider>();
-            s.txtRewardGold = Txt("txtRewardGold", t).GetComponent<CText>();
+            s.txtRewardGold = Cx("txtRewardGold", t);
             s.btnClaim = Btn("btnClaim", t);
             s.btnInvite = Btn("btnInvite", t);
             go.SetActive(true);

@@ -139,12 +139,12 @@ namespace Host
             hud.btnChangeWeapon = HoldButton("btnChangeWeapon", hudT);
             hud.btnAim = Build.Btn("btnAim", hudT);
             hud.btnGrenade = Build.Btn("btnGrenade", hudT);
-            hud.txtGrenade = Build.Txt("Amount", hud.btnGrenade.transform).GetComponent<CText>();
+            hud.txtGrenade = Build.Cx("Amount", hud.btnGrenade.transform);
             hud.btnGrenadeLaunch = Build.Btn("btnGrenadeLaunch", hudT);
             Build.Img("Fill", hud.btnGrenadeLaunch.transform);
             hud.btnGrenadeLaunch.gameObject.AddComponent<RadialFill>();
             hud.btnMedkit = Build.Btn("btnMedkit", hudT);
-            hud.txtMedkit = Build.Txt("Amount", hud.btnMedkit.transform).GetComponent<CText>();
+            hud.txtMedkit = Build.Cx("Amount", hud.btnMedkit.transform);
             hud.btnBuyAmmo = Build.Btn("btnBuyAmmo", hudT);
             hud.btnPause = Build.Btn("btnPause", hudT);
             hud.rightCornerBlock = Build.Btn("RightCornerBlock", hudT);
@@ -155,10 +155,10 @@ namespace Host
             hud.armorSlider = Build.Go("Armor", hud.HPAndArmor).AddComponent<Slider>();
             hud.topGunIcon = Build.Go("TopGunIcon", hudT).transform;
             hud.imgGunIcon = Build.Img("Gun", hud.topGunIcon);
-            hud.txtAmmo1 = Build.Txt("Ammo1", hud.topGunIcon).GetComponent<CText>();
-            hud.txtAmmo2 = Build.Txt("Ammo2", hud.topGunIcon).GetComponent<CText>();
+            hud.txtAmmo1 = Build.Cx("Ammo1", hud.topGunIcon);
+            hud.txtAmmo2 = Build.Cx("Ammo2", hud.topGunIcon);
             hud.imgInf = Build.Img("Inf", hud.topGunIcon);
-            hud.outOfAmmo = Build.Txt("OutOfAmmo", hudT, "Out of ammo").GetComponent<CText>();
+            hud.outOfAmmo = Build.Cx("OutOfAmmo", hudT, "Out of ammo");
             hud.outOfAmmo.gameObject.SetActive(false);
 
             hud.txtMissionInfo = Build.Go("MissionInfo", hudT, false).transform;

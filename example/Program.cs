@@ -9,7 +9,7 @@ namespace Host
         public static void Main()
         {
             GameHost.Boot();
-            Console.WriteLine("Ready. Commands: tap|hold|release PATH, drag PATH DX, touch X Y, key NAME, type PATH TEXT, wait SECONDS, show, offline, online, quit");
+            Console.WriteLine("Ready. Commands: tap|hold|release PATH, drag PATH DX [DY], touch X Y, key NAME, type PATH TEXT, wait SECONDS, show, offline, online, quit");
             string line;
             while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
             {

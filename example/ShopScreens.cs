@@ -18,7 +18,7 @@ namespace Host
                 Button b = Btn("GunInShop", null);
                 GunInShop g = b.gameObject.AddComponent<GunInShop>();
                 g.gunImage = Img("GunImage", b.transform);
-                g.txtName = Txt("Name", b.transform).GetComponent<CText>();
+                g.txtName = Cx("Name", b.transform);
                 // The marks are art in the game; here they are texts so that `show` lists them.
                 g.selected = Txt("Selected", b.transform, "[selected]").gameObject;
                 g.owned = Txt("Owned", b.transform, "owned").gameObject;
@@ -28,7 +28,7 @@ namespace Host
             Engine.RegisterPrefab("Misc/LevelChoose", () =>
             {
                 Button b = Btn("LevelChoose", null);
-                b.gameObject.AddComponent<LevelChoose>().txtLevel = Txt("Level", b.transform).GetComponent<CText>();
+                b.gameObject.AddComponent<LevelChoose>().txtLevel = Cx("Level", b.transform);
                 return b.gameObject;
             });
             Engine.RegisterPrefab("UI/DialogEquipWeapon", () =>
@@ -37,9 +37,9 @@ namespace Host
                 DialogEquipWeapon d = go.AddComponent<DialogEquipWeapon>();
                 Txt("Title", go.transform, "Choose a slot");
                 d.btnSlot1 = Btn("btnSlot1", go.transform);
-                d.txtSlot1 = Txt("Gun", d.btnSlot1.transform).GetComponent<CText>();
+                d.txtSlot1 = Cx("Gun", d.btnSlot1.transform);
                 d.btnSlot2 = Btn("btnSlot2", go.transform);
-                d.txtSlot2 = Txt("Gun", d.btnSlot2.transform).GetComponent<CText>();
+                d.txtSlot2 = Cx("Gun", d.btnSlot2.transform);
                 d.btnClose = Btn("btnClose", go.transform);
                 return go;
             });
@@ -96,8 +96,8 @@ namespace Host
         {
             Button b = Btn(name, parent);
             BtnEquip e = b.gameObject.AddComponent<BtnEquip>();
-            e.txtLabel = Txt("Label", b.transform).GetComponent<CText>();
-            e.txtPrice = Txt("Price", b.transform).GetComponent<CText>();
+            e.txtLabel = Cx("Label", b.transform);
+            e.txtPrice = Cx("Price", b.transform);
             e.iconDollar = Img("IconDollar", b.transform).gameObject;
             e.iconGold = Img("IconGold", b.transform).gameObject;
             e.iconLock = Img("IconLock", b.transform).gameObject;
@@ -108,11 +108,11 @@ namespace Host
             GameObject go = Go("MissionInfoScene", canvas, false);
             Transform t = go.transform;
             MissionInfoScene s = go.AddComponent<MissionInfoScene>();
-            s.missionName = Txt("MissionName", t).GetComponent<CText>();
-            s.missionDesc = Txt("MissionDesc", t).GetComponent<CText>();
-            s.rewardExp = Txt("RewardExp", t).GetComponent<CText>();
-            s.rewardDollar = Txt("RewardDollar", t).GetComponent<CText>();
-            s.rewardGold = Txt("RewardGold", t).GetComponent<CText>();
+            s.missionName = Cx("MissionName", t);
+            s.missionDesc = Cx("MissionDesc", t);
+            s.rewardExp = Cx("RewardExp", t);
+            s.rewardDollar = Cx("RewardDollar", t);
+            s.rewardGold = Cx("RewardGold", t);
             s.recommendWeapon = Img("RecommendWeapon", t);
             s.missionThumnail = Img("MissionThumnail", t);
             s.btnAccept = Btn("btnAccept", t);
@@ -158,7 +158,7 @@ namespace Host
             s.btnChangeWeapon = Btn("btnChangeWeapon", t);
             s.btnSwitchWeapon = Btn("btnSwitchWeapon", t);
             s.btnFight = Btn("btnFight", t);
-            s.boostDesc = Txt("BoostDesc", t).GetComponent<CText>();
+            s.boostDesc = Cx("BoostDesc", t);
         }
 
         static Transform Slot(string name, Transform parent)

@@ -56,11 +56,6 @@ namespace Host
             BuildArchievement(canvas);
         }
 
-        static CText Cx(string name, Transform parent, string text = "")
-        {
-            return Txt(name, parent, text).GetComponent<CText>();
-        }
-
         static void BuildStore(Transform canvas)
         {
             GameObject go = Go("StoreScene", canvas, false);

@@ -87,7 +87,7 @@ namespace Host
             GameObject go = Build.Go("DialogTrainingCountDown");
             DialogTrainingCountDown dialog = go.AddComponent<DialogTrainingCountDown>();
             Build.Txt("Title", go.transform, "Next free training in");
-            dialog.countDownTime = Build.Txt("CountDownTime", go.transform).GetComponent<CText>();
+            dialog.countDownTime = Build.Cx("CountDownTime", go.transform);
             dialog.btnOK = Build.Btn("btnOK", go.transform);
             Build.Txt("Text", dialog.btnOK.transform, "OK");
             dialog.btnWatchVideo = Build.Btn("btnWatchVideo", go.transform);

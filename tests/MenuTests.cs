@@ -119,6 +119,9 @@ public class MenuTests : TestBase
         Assert.True(SoundPlayer.Ins.getIsMuteSound());
         GameHost.Run("tap btnSetting");
         Assert.Contains("btnSound/text: Off", GameHost.Show());
+        GameHost.Run("drag sliderSensitive 30");
+        GameHost.Wait(6);
+        Assert.Equal(0.8, Saved().sensitive, 3);
     }
 
     [Fact]

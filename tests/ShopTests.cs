@@ -164,4 +164,18 @@ public class ShopTests : TestBase
         Assert.Contains("ArmorContainer/Level: Level 2", screen);
         Assert.Contains("btnUpgrade/Price: 400", screen);
     }
+
+    [Fact]
+    public void AmmoVideoAddsAPackAndTheVideoIconGivesTenThousandDollars()
+    {
+        GunConfigurator glock = Configurator.Ins.GetGunConfig(ZCGun.Glock);
+        OpenShop("GunInShop0");
+        Assert.Contains("video 27", GameHost.Run("tap btnBuyAmmo"));
+        Assert.Equal(glock.maxBullet + glock.bulletPack, Saved().GetGunSave(ZCGun.Glock).currentBullet);
+        Assert.Contains("GunAmmo: 12/" + (glock.maxBullet + glock.bulletPack), GameHost.Show());
+        long dollar = PlayerSave.Ins.dollar;
+        // The p28 icon sits at 70 % across and 75 % up.
+        Assert.Contains("Get 10000 cush", GameHost.Run("touch 896 540"));
+        Assert.Equal(dollar + 10000, Saved().dollar);
+    }
 }

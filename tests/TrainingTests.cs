@@ -57,4 +57,15 @@ public class TrainingTests : TestBase
         Assert.Contains("open dialog DialogTrainingCountDown", screen);
         Assert.Matches(@"CountDownTime: (60 : 00|59 : 5\d)", screen);
     }
+
+    [Fact]
+    public void CountDownVideoLeadsToTrainingOnTheFirstTapAfterAStart()
+    {
+        long end = Utils.GetSecondSineEpoch() + 3000;
+        PlayerSave.Ins.listTrainingMileStone.AddRange(new long[] { end, end, end });
+        GameHost.Run("tap btnTraining");
+        GameHost.Run("tap btnWatchVideo");
+        GameHost.Wait(1.5f);
+        Assert.Contains("Scene: Training", GameHost.Show());
+    }
 }

@@ -40,7 +40,7 @@ public class AccuracyProcessor : MonoBehaviour
         {
             point.x += Random.Range(-half, half) * sx;
             point.y += Random.Range(-half, half) * sy;
-            spread = Mathf.Max(0, System.Math.Min(spread + accuracyPerShot, maxAccuracy));
+            spread = Mathf.Max(0, Mathf.Min(spread + accuracyPerShot, maxAccuracy));
             UpdateCrossHair();
         }
         return cam.ScreenPointToRay(point);

@@ -12,16 +12,15 @@ using HitLimp = Constants.HitLimp;
 /// </summary>
 public class BaseZombie : MonoBehaviour
 {
+    const float attackRange = 1.5f;
+    const float attackInterval = 1.5f;
+    const float explosionRange = 5.0f;
+    const float headShotMul = 2.0f;
+
     public float speed = 1.0f;
-    public float attackRange = 1.5f;
-    public float attackInterval = 1.5f;
-    public float explosionRange = 5.0f;
-    public float headShotMul = 2.0f;
 
-    public float hp = 100;
-    public int dmg = 10;
-
-    private float curHP;
+    private int dmg = 10;
+    private float curHP = 100;
     private bool isDead = false;
     private float attackWait = 0;
     private ZCZombie zombieName;
@@ -29,7 +28,6 @@ public class BaseZombie : MonoBehaviour
 
     void Awake()
     {
-        curHP = hp;
         foreach (Transform child in transform)
         {
             Collider col = child.GetComponent<Collider>();
@@ -177,7 +175,6 @@ public class BaseZombie : MonoBehaviour
 
     public void SetInitHP(float hp)
     {
-        this.hp = hp;
         curHP = hp;
     }
 

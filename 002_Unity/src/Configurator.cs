@@ -59,8 +59,6 @@ public class Configurator
         public List<MapDataParser.Map> maps;
     }
 
-    public const string MAP_DATA_PATH = "MapData";
-
     static Configurator ins;
     public static Configurator Ins
     {
@@ -77,7 +75,7 @@ public class Configurator
     public float TIME_SAVE_DATA = 5;
     public float SLOWMO_BULLET_FLYTIME = 3;
     public float BOOST_DMG_MUL = 2;
-    public float BOOST_FIRE_RATE_MUL = 2;
+    public float BOOST_FIRE_RATE_MUL = 0.5f;
     public float DEFAULT_SENSITIVE = 0.5f;
     public long START_GOLD = 100;
     public long START_DOLLAR = 5000;
@@ -173,13 +171,13 @@ public class Configurator
 
     public Configurator()
     {
-        AddGun(ZCGun.Glock, "A light pistol, quick to reload", 1, 0, 0, 12, 120, 36, 100, 25, 20, 3, 1, 2.292f, 1000);
-        AddGun(ZCGun.M4A1, "A reliable assault rifle", 2, 15000, 750, 30, 240, 90, 300, 30, 16, 8, 1.2f, 2.5f, 3000);
-        AddGun(ZCGun.KSG, "A pump shotgun, deadly up close", 4, 30000, 950, 8, 64, 16, 400, 90, 30, 1.2f, 3, 2.5f, 5000);
-        AddGun(ZCGun.P90, "A submachine gun with a big clip", 6, 45000, 1500, 50, 300, 100, 500, 28, 18, 12, 0.8f, 2.292f, 7000);
-        AddGun(ZCGun.P90VIP, "The elite submachine gun", 8, 70000, 1900, 50, 350, 100, 600, 38, 14, 14, 0.7f, 2.292f, 9000);
-        AddGun(ZCGun.M4A1VIP, "The elite rifle with a grenade launcher", 10, 100000, 3400, 30, 300, 90, 600, 45, 12, 9, 1, 2.5f, 12000);
-        TextAsset mapData = Resources.Load<TextAsset>(MAP_DATA_PATH);
+        AddGun(ZCGun.Glock, "A light pistol, quick to reload", 1, 0, 0, 12, 120, 36, 100, 25, 20, 0.33f, 1, 2.292f, 1000);
+        AddGun(ZCGun.M4A1, "A reliable assault rifle", 2, 15000, 750, 30, 240, 90, 300, 30, 16, 0.125f, 1.2f, 2.5f, 3000);
+        AddGun(ZCGun.KSG, "A pump shotgun, deadly up close", 4, 30000, 950, 8, 64, 16, 400, 90, 30, 0.83f, 3, 2.5f, 5000);
+        AddGun(ZCGun.P90, "A submachine gun with a big clip", 6, 45000, 1500, 50, 300, 100, 500, 28, 18, 0.083f, 0.8f, 2.292f, 7000);
+        AddGun(ZCGun.P90VIP, "The elite submachine gun", 8, 70000, 1900, 50, 350, 100, 600, 38, 14, 0.071f, 0.7f, 2.292f, 9000);
+        AddGun(ZCGun.M4A1VIP, "The elite rifle with a grenade launcher", 10, 100000, 3400, 30, 300, 90, 600, 45, 12, 0.11f, 1, 2.5f, 12000);
+        TextAsset mapData = Resources.Load<TextAsset>("MapData");
         if (mapData != null)
         {
             ParseMapData(mapData.text);
@@ -187,8 +185,8 @@ public class Configurator
     }
 
     /// <summary>
-    /// Four upgrade stars: damage and fire rate up, spread, recoil and reload time down; each star
-    /// costs upgradeBase times 1, 2, 3, 5.
+    /// Four upgrade stars: damage up; spread, time between shots (fRate, as the shop reads it),
+    /// recoil and reload time down; each star costs upgradeBase times 1, 2, 3, 5.
     /// </summary>
     void AddGun(ZCGun gun, string desc, int rank, long buyDollar, int buyNowGold, int clip, int maxBullet, int pack, long bulletPrice,
         float dmg, float acc, float fRate, float reCoil, float reloadTime, long upgradeBase)
@@ -206,7 +204,7 @@ public class Configurator
         {
             cfg.upgradeProperties.Add(new GunUpgradeProperties(upgradeBase * cost[i], new GunTechnicalProperties()
             {
-                dmg = up[i], acc = down[i], fRate = up[i], reCoil = down[i], reloadTime = down[i]
+                dmg = up[i], acc = down[i], fRate = down[i], reCoil = down[i], reloadTime = down[i]
             }));
         }
         listGun.Add(cfg);

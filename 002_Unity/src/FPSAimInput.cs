@@ -29,7 +29,7 @@ public class FPSAimInput : MonoBehaviour, IDragHandler
     public void OnDrag(PointerEventData eventData)
     {
         rotation.x += eventData.delta.x * degreePerPixel * sensitive;
-        rotation.y = Mathf.Max(-maxPitch, System.Math.Min(maxPitch, rotation.y + eventData.delta.y * degreePerPixel * sensitive));
+        rotation.y = Mathf.Max(-maxPitch, Mathf.Min(maxPitch, rotation.y + eventData.delta.y * degreePerPixel * sensitive));
         if (onRotate != null) onRotate(rotation);
     }
 }

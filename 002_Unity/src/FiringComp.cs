@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Clip and fire rate of one gun: while the trigger is held and the trap door is open, a shot
-/// goes out every 1/fireRate seconds; an empty clip asks the gun to reload, and reloads take
+/// goes out every fireRate seconds; an empty clip asks the gun to reload, and reloads take
 /// bullets from the saved reserve of the gun in use.
 /// </summary>
 public class FiringComp : MonoBehaviour
@@ -26,8 +26,8 @@ public class FiringComp : MonoBehaviour
 
     public void Init(float fireRate, int clipSize)
     {
-        // fireRate is shots per second.
-        fireInterval = 1f / fireRate;
+        // fireRate is the time between shots: the shop shows a smaller value as a faster gun.
+        fireInterval = fireRate;
         this.clipSize = clipSize;
         remainBullet = clipSize;
     }

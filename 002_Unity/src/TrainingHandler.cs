@@ -12,11 +12,12 @@ using MissionType = Constants.MissionType;
 /// </summary>
 public class TrainingHandler : MonoBehaviour
 {
+    const float raiseInterval = 1.0f, animateTime = 0.3f, stayTime = 2.0f;
+
     public Transform[] nubs;
     public GameObject biaSoldier, biaCivilian;
-    public float raiseInterval = 1.0f, animateTime = 0.3f, stayTime = 2.0f;
-    public int trainingLife = 3;
 
+    private int trainingLife = 3;
     private List<Transform> freeNubs = new List<Transform>();
     private int dummyShoted = 0;
     private bool finished = false;

@@ -10,8 +10,9 @@ using ZCSound = Constants.ZCSound;
 /// </summary>
 public class WalkerSpawner : MonoBehaviour
 {
+    const float spawnSpacing = 1.5f;
+
     public Transform[] spawnPoints;
-    public float spawnSpacing = 1.5f;
 
     static WalkerSpawner ins;
     public static WalkerSpawner Ins

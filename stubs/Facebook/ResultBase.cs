@@ -9,15 +9,9 @@ namespace Facebook.Unity
         protected ResultBase(string rawResult, string error, bool cancelled)
         {
             RawResult = rawResult;
-            Error = error;
-            Cancelled = cancelled;
         }
 
         public string RawResult { get; protected set; }
-
-        public string Error { get; protected set; }
-
-        public bool Cancelled { get; protected set; }
 
         public IDictionary<string, object> ResultDictionary { get; protected set; }
     }

@@ -1,5 +1,5 @@
 // Stand-in for the native Android ad service class obey.quiet.ShowApi, reached through AndroidJavaClass.
-// Videos are always watched to the end; ads, dialogs, shares and toasts print one line to stdout.
+// Videos are always watched to the end; ads, dialogs, shares, toasts and the video icon's place print one line to stdout.
 using System;
 using UnityEngine;
 
@@ -57,6 +57,7 @@ namespace obey.quiet
             iconH = h > 0 ? h : 96;
             iconX = Math.Clamp(x / 100f * Engine.ScreenWidth, iconW / 2, Engine.ScreenWidth - iconW / 2);
             iconY = Math.Clamp(y / 100f * Engine.ScreenHeight, iconH / 2, Engine.ScreenHeight - iconH / 2);
+            Console.WriteLine("[ad] video icon " + imgName + " at " + (int)iconX + " " + (int)iconY);
         }
 
         public static void hiddenVideoIcon()

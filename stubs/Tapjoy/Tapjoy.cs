@@ -14,9 +14,6 @@ namespace TapjoyUnity
         public static event Action<string, int> OnGetCurrencyBalanceResponse;
         public static event Action<string> OnGetCurrencyBalanceResponseFailure;
 
-        // The balance the service holds: 0 unless a test's own call sets it.
-        public static int Balance;
-
         static List<(int, Action)> later = new List<(int, Action)>();
 
         // Runs the action `frames` frames later.
@@ -51,8 +48,9 @@ namespace TapjoyUnity
         {
             Later(() =>
             {
+                // The service holds no currency.
                 if (Engine.Online)
-                    OnGetCurrencyBalanceResponse?.Invoke("Gold", Balance);
+                    OnGetCurrencyBalanceResponse?.Invoke("Gold", 0);
                 else
                     OnGetCurrencyBalanceResponseFailure?.Invoke("offline");
             }, 2);
@@ -62,7 +60,7 @@ namespace TapjoyUnity
         {
         }
 
-        // Host side: no listeners, no pending answers, balance 0, for a fresh start.
+        // Host side: no listeners, no pending answers, for a fresh start.
         public static void Reset()
         {
             OnConnectSuccess = null;
@@ -70,7 +68,6 @@ namespace TapjoyUnity
             OnEarnedCurrency = null;
             OnGetCurrencyBalanceResponse = null;
             OnGetCurrencyBalanceResponseFailure = null;
-            Balance = 0;
             later.Clear();
             TJPlacement.Reset();
         }

@@ -57,15 +57,14 @@ namespace UnityEngine
             catch (TargetInvocationException e) { throw e.InnerException ?? e; }
         }
 
-        object Field(string fieldName, bool isStatic, Type result)
+        object StaticField(string fieldName, Type result)
         {
             if (type == null) { Debug.LogError("AndroidJavaObject: java.lang.ClassNotFoundException: " + className); return Convert(null, result); }
-            var flags = BindingFlags.Public | (isStatic ? BindingFlags.Static : BindingFlags.Instance);
-            object target = isStatic ? null : instance;
+            var flags = BindingFlags.Public | BindingFlags.Static;
             FieldInfo f = type.GetField(fieldName, flags);
-            if (f != null) return Convert(f.GetValue(target), result);
+            if (f != null) return Convert(f.GetValue(null), result);
             PropertyInfo p = type.GetProperty(fieldName, flags);
-            if (p != null) return Convert(p.GetValue(target), result);
+            if (p != null) return Convert(p.GetValue(null), result);
             Debug.LogError("AndroidJavaObject: java.lang.NoSuchFieldError: " + className + "." + fieldName);
             return Convert(null, result);
         }
@@ -74,8 +73,7 @@ namespace UnityEngine
         public T Call<T>(string methodName, params object[] args) => (T)Invoke(methodName, false, args, typeof(T));
         public void CallStatic(string methodName, params object[] args) => Invoke(methodName, true, args, typeof(void));
         public T CallStatic<T>(string methodName, params object[] args) => (T)Invoke(methodName, true, args, typeof(T));
-        public T Get<T>(string fieldName) => (T)Field(fieldName, false, typeof(T));
-        public T GetStatic<T>(string fieldName) => (T)Field(fieldName, true, typeof(T));
+        public T GetStatic<T>(string fieldName) => (T)StaticField(fieldName, typeof(T));
         public void Dispose() { }
     }
 

@@ -9,17 +9,11 @@ namespace UnityEngine
     {
         public float time;
         public string functionName;
-        public string stringParameter;
-        public AnimationEvent() { }
-        public AnimationEvent(float time, string functionName) { this.time = time; this.functionName = functionName; }
     }
 
     public struct AnimatorStateInfo
     {
         public int shortNameHash { get; internal set; }
-        public float normalizedTime { get; internal set; }
-        public float length { get; internal set; }
-        public bool IsName(string name) => Animator.StringToHash(name) == shortNameHash;
     }
 
     public sealed class Animator : Behaviour
@@ -27,12 +21,10 @@ namespace UnityEngine
         sealed class State { public string name, next; public float length; public AnimationEvent[] events; }
 
         readonly Dictionary<string, State> states = new Dictionary<string, State>();
-        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         string currentName;
         State current => currentName != null && states.TryGetValue(currentName, out State s) ? s : null;
         float stateTime;
         int nextEvent, entries;
-        public float speed = 1f;
 
         // Host side: one state of the table. A state with length > 0 goes to `next` when it ends.
         public void AddState(string name, float length = 0, string next = "Idle", params AnimationEvent[] events)
@@ -59,20 +51,12 @@ namespace UnityEngine
             string state = name.StartsWith("Trigger") ? name.Substring("Trigger".Length) : name;
             if (states.TryGetValue(state, out State s)) Enter(s);
         }
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
-        public void SetBool(string name, bool value) => parameters[name] = value;
-        public void SetInteger(string name, int value) => parameters[name] = value;
+        // No state of the table reads a parameter.
+        public void SetFloat(string name, float value) { }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            if (current == null) return default;
-            return new AnimatorStateInfo
-            {
-                shortNameHash = StringToHash(current.name),
-                length = current.length,
-                normalizedTime = current.length > 0 ? stateTime / current.length : 0,
-            };
+            return current == null ? default : new AnimatorStateInfo { shortNameHash = StringToHash(current.name) };
         }
 
         // Time in the state advances with scaled time; events fire as their time passes; a timed state ends into its next state.
@@ -81,7 +65,7 @@ namespace UnityEngine
             if (current == null) return;
             State s = current;
             int entry = entries;
-            stateTime += dt * speed;
+            stateTime += dt;
             float upTo = s.length > 0 ? Math.Min(stateTime, s.length) : stateTime;
             while (entry == entries && nextEvent < s.events.Length && s.events[nextEvent].time <= upTo + Time.Epsilon) Fire(s.events[nextEvent++]);
             if (entry == entries && s.length > 0 && stateTime >= s.length - Time.Epsilon && states.TryGetValue(s.next ?? "", out State n)) Enter(n);
@@ -89,7 +73,7 @@ namespace UnityEngine
 
         void Fire(AnimationEvent e)
         {
-            foreach (MonoBehaviour mb in gameObject.GetComponents<MonoBehaviour>()) Engine.CallMessage(mb, e.functionName, e.stringParameter, true);
+            foreach (MonoBehaviour mb in gameObject.GetComponents<MonoBehaviour>()) Engine.CallMessage(mb, e.functionName, null, true);
         }
     }
 }

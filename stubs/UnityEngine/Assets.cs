@@ -10,7 +10,7 @@ namespace UnityEngine
     public static class Resources
     {
         static readonly Dictionary<(string, Type), Object> blanks = new Dictionary<(string, Type), Object>();
-        static readonly Type[] art = { typeof(Sprite), typeof(Font), typeof(AudioClip), typeof(Material), typeof(Texture2D), typeof(Texture) };
+        static readonly Type[] art = { typeof(Sprite), typeof(Font), typeof(AudioClip), typeof(Material), typeof(Texture2D) };
 
         public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
@@ -33,39 +33,25 @@ namespace UnityEngine
             if (!blanks.TryGetValue((path, kind), out Object blank))
             {
                 string n = Path.GetFileName(path);
-                blank = kind == typeof(Sprite) ? Sprite.Create(new Texture2D(4, 4) { name = n }, new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f))
-                    : kind == typeof(Material) ? new Material(Shader.Find("Standard"))
-                    : kind == typeof(Texture2D) || kind == typeof(Texture) ? new Texture2D(4, 4)
-                    : (Object)Activator.CreateInstance(kind, true);
+                blank = (Object)Activator.CreateInstance(kind, true);
                 blank.name = n;
                 blanks[(path, kind)] = blank;
             }
             return blank;
         }
         public static T[] FindObjectsOfTypeAll<T>() where T : Object => Engine.FindAll(typeof(T), true).Cast<T>().ToArray();
-        public static Object[] FindObjectsOfTypeAll(Type type) => Engine.FindAll(type, true).ToArray();
     }
 
     public class TextAsset : Object
     {
         readonly byte[] data;
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
         internal TextAsset(byte[] bytes) { data = bytes; }
         public string text => Encoding.UTF8.GetString(data).TrimStart('\uFEFF');
-        public byte[] bytes => (byte[])data.Clone();
-        public override string ToString() => text;
     }
 
-    public sealed class Font : Object
-    {
-        public Font() { }
-    }
+    public sealed class Font : Object { }
 
-    public sealed class AudioClip : Object
-    {
-        public float length { get; internal set; } = 1f;
-    }
+    public sealed class AudioClip : Object { }
 
     public sealed class AudioSource : Behaviour
     {
@@ -73,28 +59,21 @@ namespace UnityEngine
         public bool loop, mute;
         public float volume = 1f;
         public bool isPlaying { get; private set; }
-        // What PlayOneShot was given (the stand-in's record of what played).
-        public readonly List<AudioClip> oneShots = new List<AudioClip>();
         public void Play() => isPlaying = clip != null;
         public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip c) => oneShots.Add(c);
-        public void PlayOneShot(AudioClip c, float volumeScale) => oneShots.Add(c);
+        public void PlayOneShot(AudioClip c) { }
     }
 
     // No network exists: http(s) ends at once with an error; file:// reads the file.
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW
     {
-        public string url { get; }
         public string error { get; }
         public byte[] bytes { get; } = new byte[0];
         public bool isDone => true;
-        public float progress => 1f;
-        public override bool keepWaiting => false;
         public string text => Encoding.UTF8.GetString(bytes);
-        public Texture2D texture => new Texture2D(4, 4);
+        public Texture2D texture => new Texture2D();
         public WWW(string url)
         {
-            this.url = url;
             if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
             {
                 try { bytes = File.ReadAllBytes(new Uri(url).LocalPath); }
@@ -102,6 +81,5 @@ namespace UnityEngine
             }
             else error = "no network";
         }
-        public void Dispose() { }
     }
 }

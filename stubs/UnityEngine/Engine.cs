@@ -31,7 +31,6 @@ namespace UnityEngine
         public static bool Online { get; set; } = true;
         public static int ScreenWidth = 1280, ScreenHeight = 720;
         public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
-        public static bool QuitRequested { get; internal set; }
 
         public static void RegisterScene(string name, Action build) => scenes[name] = build;
         public static void RegisterPrefab(string path, Func<GameObject> build) => prefabs[path] = build;
@@ -44,10 +43,9 @@ namespace UnityEngine
         {
             foreach (GameObject g in roots.ToList()) DestroyNow(g);
             live.Clear(); roots.Clear(); destroyQueue.Clear(); timers.Clear(); coroutines.Clear(); messages.Clear(); templates.Clear();
-            buildingPrefab = 0; inStep = false; pendingScene = null; QuitRequested = false; Online = true;
+            buildingPrefab = 0; inStep = false; pendingScene = null; Online = true;
             Time.Reset(); Input.Reset(); PlayerPrefs.Load();
             SceneManager.Reset();
-            Analytics.Analytics.Events.Clear();
         }
 
         // A registered prefab, built once as a template.
@@ -67,7 +65,6 @@ namespace UnityEngine
             if (!scenes.TryGetValue(name, out Action build)) { Debug.LogError("Scene '" + name + "' couldn't be loaded: no builder registered"); return; }
             foreach (GameObject g in roots.ToList()) if (!g.keepOnLoad) DestroyNow(g);
             SceneManager.active = name;
-            Time.LevelLoaded();
             Guard(build);
             SceneManager.RaiseLoaded();
         }
@@ -96,9 +93,8 @@ namespace UnityEngine
                     if (!c.done && c.frame < Time.frameCount && Ready(c)) Advance(c);
                 foreach (Animator a in Active<Animator>()) if (a.enabled) a.Advance(Time.deltaTime);
                 if (FrameTick != null) foreach (Action tick in FrameTick.GetInvocationList()) Guard(tick);
-                // As in Unity, a behaviour enabled during this frame starts before its first LateUpdate.
+                // As in Unity, a behaviour enabled during this frame starts before the frame ends (before LateUpdate).
                 RunStarts();
-                foreach (MonoBehaviour mb in Behaviours()) if (mb.started && mb.onEnabled) CallMessage(mb, "LateUpdate");
                 foreach (Coroutine c in coroutines.ToList())
                     if (!c.done && c.wait is WaitForEndOfFrame) Advance(c);
                 coroutines.RemoveAll(c => c.done);
@@ -219,8 +215,7 @@ namespace UnityEngine
             {
                 var ps = m.GetParameters();
                 object[] args = ps.Length == 0 ? null : new[] { arg ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) };
-                object result = m.Invoke(mb, args);
-                if (result is IEnumerator routine && name == "Start") StartCoroutine(mb, routine, null);
+                m.Invoke(mb, args);
             });
             return true;
         }
@@ -237,7 +232,7 @@ namespace UnityEngine
         }
 
         // ---- coroutines ----
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) { Debug.LogError("StartCoroutine: routine is null"); return null; }
             if (owner.go == null || owner.go.template || !owner.go.activeInHierarchy)
@@ -245,8 +240,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, root = routine, method = method };
-            c.stack.Push(routine);
+            var c = new Coroutine { owner = owner, routine = routine };
             coroutines.Add(c);
             Advance(c);
             return c;
@@ -256,34 +250,21 @@ namespace UnityEngine
         {
             WaitForSeconds _ => Time.time >= c.until - Time.Epsilon,
             WaitForEndOfFrame _ => false,
-            Coroutine child => child.done,
             WWW www => www.isDone,
             _ => true,
         };
 
-        // Runs the coroutine up to its next yield that has to wait.
+        // Runs the coroutine up to its next yield.
         static void Advance(Coroutine c)
         {
-            while (!c.done)
-            {
-                IEnumerator top = c.stack.Peek();
-                bool more = false;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { Debug.LogException(e); c.done = true; return; }
-                if (c.done) return;
-                if (!more)
-                {
-                    c.stack.Pop();
-                    if (c.stack.Count == 0) { c.done = true; return; }
-                    continue;
-                }
-                object y = top.Current;
-                if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
-                c.wait = y;
-                c.frame = Time.frameCount;
-                if (y is WaitForSeconds w) c.until = Time.time + w.seconds;
-                return;
-            }
+            bool more = false;
+            try { more = c.routine.MoveNext(); }
+            catch (Exception e) { Debug.LogException(e); c.done = true; return; }
+            if (c.done) return;
+            if (!more) { c.done = true; return; }
+            c.wait = c.routine.Current;
+            c.frame = Time.frameCount;
+            if (c.wait is WaitForSeconds w) c.until = Time.time + w.seconds;
         }
     }
 }

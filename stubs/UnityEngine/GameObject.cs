@@ -5,8 +5,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public sealed class GameObject : Object
     {
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
@@ -21,10 +19,6 @@ namespace UnityEngine
         {
             if (Engine.buildingPrefab == 0) GoLive(false);
         }
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
         internal GameObject(string name, bool raw)
         {
             this.name = name;
@@ -36,7 +30,6 @@ namespace UnityEngine
         public Transform transform => rt;
         public GameObject gameObject => this;
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public bool CompareTag(string t) => tag == t;
 
         // Makes a freshly built tree live (or keeps it a template): registers its components, makes it a root, runs Awake/OnEnable.
         internal void GoLive(bool asTemplate)
@@ -72,24 +65,13 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             if (type == typeof(Transform) || type == typeof(RectTransform)) return transform;
-            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type need in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (need != null && GetComponent(need) == null) AddComponent(need);
             return Attach((Component)Activator.CreateInstance(type, true));
         }
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Tree(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-                if (t.gameObject.activeInHierarchy && t.gameObject.GetComponent<T>() is T found) return found;
-            return default;
-        }
-
+        public T GetComponentInChildren<T>(bool includeInactive = false) => Tree(includeInactive).SelectMany(g => g.GetComponents<T>()).FirstOrDefault();
         // This object and its descendants, depth-first; inactive ones (and what is below them) only when asked.
         internal IEnumerable<GameObject> Tree(bool includeInactive)
         {
@@ -99,15 +81,14 @@ namespace UnityEngine
                 foreach (GameObject g in child.gameObject.Tree(includeInactive)) yield return g;
         }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-        public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        // As UnitySendMessage: a receiver is required.
+        internal void SendMessage(string methodName, object value)
         {
             if (!activeInHierarchy || destroyed) return;
             bool received = false;
             foreach (MonoBehaviour mb in components.OfType<MonoBehaviour>().ToList())
                 received |= Engine.CallMessage(mb, methodName, value, true);
-            if (!received && options == SendMessageOptions.RequireReceiver)
+            if (!received)
                 Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
         }
 

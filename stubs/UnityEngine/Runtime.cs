@@ -1,19 +1,16 @@
 // Plain stand-in of part of the Unity engine: Time, Screen, Application and Debug.
 using System;
-using System.IO;
 using System.Linq;
 
 namespace UnityEngine
 {
     public static class Time
     {
-        static double t, unscaled, sinceLoad;
+        static double t, unscaled;
         public static float time => (float)t;
         public static float deltaTime { get; private set; }
-        public static float unscaledTime => (float)unscaled;
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup => (float)unscaled;
-        public static float timeSinceLevelLoad => (float)sinceLoad;
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
 
@@ -26,13 +23,11 @@ namespace UnityEngine
             unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             t += (double)dt * timeScale;
-            sinceLoad += (double)dt * timeScale;
             unscaled += dt;
         }
-        internal static void LevelLoaded() => sinceLoad = 0;
         internal static void Reset()
         {
-            t = unscaled = sinceLoad = 0;
+            t = unscaled = 0;
             deltaTime = unscaledDeltaTime = 0;
             frameCount = 0;
             timeScale = 1f;
@@ -46,27 +41,14 @@ namespace UnityEngine
         public static int height => Engine.ScreenHeight;
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
         public static NetworkReachability internetReachability =>
             Engine.Online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
-        public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static bool isEditor => false;
-        public static string persistentDataPath
-        {
-            get
-            {
-                string p = Path.Combine(Path.GetTempPath(), "unity-standin", "persistent");
-                Directory.CreateDirectory(p);
-                return p;
-            }
-        }
         public static void Quit()
         {
-            Engine.QuitRequested = true;
             Debug.Log("Application.Quit");
         }
     }
@@ -76,11 +58,7 @@ namespace UnityEngine
         static void Write(string kind, object message) =>
             Console.Error.WriteLine(kind + (message?.ToString() ?? "Null").Replace("\r", "").Replace("\n", " | "));
         public static void Log(object message) => Write("", message);
-        public static void Log(object message, Object context) => Write("", message);
-        public static void LogWarning(object message) => Write("Warning: ", message);
-        public static void LogWarning(object message, Object context) => Write("Warning: ", message);
         public static void LogError(object message) => Write("Error: ", message);
-        public static void LogError(object message, Object context) => Write("Error: ", message);
         public static void LogException(Exception e) =>
             Write("Error: ", e.GetType().Name + ": " + e.Message + " " + string.Join(" ", (e.StackTrace ?? "").Split('\n').Select(l => l.Trim()).Where(l => !l.StartsWith("at System.Reflection") && !l.StartsWith("at InvokeStub_")).Take(3)));
     }

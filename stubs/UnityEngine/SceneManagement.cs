@@ -14,12 +14,10 @@ namespace UnityEngine.SceneManagement
     {
         internal static string active = "";
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static Scene GetActiveScene() => new Scene { name = active };
         public static void LoadScene(string sceneName) => Engine.LoadScene(sceneName);
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => Engine.LoadScene(sceneName);
         internal static void RaiseLoaded()
         {
-            var scene = GetActiveScene();
+            var scene = new Scene { name = active };
             if (sceneLoaded != null)
                 foreach (UnityAction<Scene, LoadSceneMode> h in sceneLoaded.GetInvocationList())
                     Engine.Guard(() => h(scene, LoadSceneMode.Single));
