@@ -159,7 +159,9 @@ namespace Host
                     return "no active object: " + p[1] + "\n";
                 if (cmd == "drag" && Num((p.Length > 2 ? p[2] : string.Empty).Split(' '), 0) == null)
                     return "usage: drag PATH DX [DY]\n";
-                string error = Act(cmd, go, p.Length > 2 ? p[2] : string.Empty);
+                string error = cmd == "type" || cmd == "release" ? null : Blocker(go);
+                if (error == null)
+                    error = Act(cmd, go, p.Length > 2 ? p[2] : string.Empty);
                 if (error != null)
                     return error;
             }
@@ -167,6 +169,18 @@ namespace Host
                 return "unknown command: " + cmd + "\n";
             Wait(2 * FrameStep);
             return string.Empty;
+        }
+
+        // As Unity's UI raycast: the waiting overlay, and the blocker behind open dialogs, cover what lies below them.
+        static string Blocker(GameObject go)
+        {
+            foreach (string cover in new[] { "Waiting", "btnBlock" })
+            {
+                GameObject c = Find(cover);
+                if (c != null && !go.transform.IsChildOf(c.transform.parent))
+                    return go.name + " is covered by " + cover + "\n";
+            }
+            return null;
         }
 
         static string Act(string cmd, GameObject go, string arg)

@@ -65,6 +65,7 @@ public class MenuTests : TestBase
         Assert.Equal(dollar + 2000, Saved().dollar);
         Assert.DoesNotContain("DialogDailyBonus", GameHost.Show());
 
+        GameHost.Wait(1);
         GameHost.Run("tap btnDailyLogin");
         Assert.Contains("not interactable", GameHost.Run("tap btnClaim"));
         Assert.Equal(dollar + 2000, Saved().dollar);

@@ -19,7 +19,7 @@ public class StoreTests : TestBase
         GameHost.Run("tap " + row);
         Assert.Contains("open dialog DialogConfirmBuy", GameHost.Show());
         GameHost.Run("tap btnYes");
-        GameHost.Wait(0.5f);
+        GameHost.Wait(1);
         return GameHost.Show();
     }
 
@@ -51,6 +51,7 @@ public class StoreTests : TestBase
         Assert.Contains("open dialog DialogYesNo", screen);
 
         GameHost.Run("tap btnNo");
+        GameHost.Wait(1);
         GameHost.Run("tap tabItem");
         Assert.Contains("open dialog DialogYesNo", Buy("Item1"));
         Assert.Equal(20, PlayerSave.Ins.gold);
@@ -94,6 +95,7 @@ public class StoreTests : TestBase
         Assert.NotNull(PlayerSave.Ins.GetGunSave(Constants.ZCGun.M4A1VIP));
         Assert.Contains("VIP weapon", GameHost.Show());
         GameHost.Run("tap btnOK");
+        GameHost.Wait(1);
         // The charge counts for the Charge quest and achievement.
         Assert.Equal(1, MissionHandler.Ins.GetPlayerQuest().Find(q => q.questType == Constants.QuestType.Charge).currentCount);
         Assert.Equal(1, PlayerSave.Ins.listArchievement.Find(a => a.type == Constants.ArchievementType.Charge).process);
