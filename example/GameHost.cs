@@ -259,10 +259,30 @@ namespace Host
                         Section(sb, "open dialog " + dialog.name, dialog, null, true);
                 }
             }
+            // What the camera sees of the 3D scene, since nothing is drawn.
+            Camera cam = Camera.main;
+            if (cam != null)
+            {
+                string seen = string.Concat(UnityEngine.Object.FindObjectsOfType<BaseZombie>().Where(z => z.GetCurrentHP() > 0)
+                    .Select(z => Bearing(cam.transform, z.transform, "zombie " + z.name.Replace("(Clone)", "")))
+                    .Concat(UnityEngine.Object.FindObjectsOfType<Bia>().Select(b => Bearing(cam.transform, b.transform, b.IsCivilian() ? "civilian" : "soldier"))));
+                if (seen.Length > 0)
+                    sb.Append("== In view (drag AimArea 10 px a degree at the default sensitivity) ==\n" + seen);
+            }
             TopMenu top = TopMenu.Ins;
             if (top != null && top.gameObject.activeInHierarchy)
                 sb.Append("Top menu: cash " + top.txtDollar.GetText() + ", gold " + top.txtGold.GetText() + ", " + top.txtRank.GetText() + "\n");
             return sb.ToString();
+        }
+
+        // Where a target's body lies from the aim, in degrees right and up, and how far away it is.
+        static string Bearing(Transform cam, Transform target, string what)
+        {
+            Transform body = target.Find("Body") ?? target;
+            Vector3 d = body.position - cam.position, f = cam.forward, r = Vector3.Cross(Vector3.up, f), u = Vector3.Cross(f, r);
+            Func<Vector3, float> dot = v => d.x * v.x + d.y * v.y + d.z * v.z;
+            Func<float, float> deg = a => (float)Math.Round(Math.Atan2(a, dot(f)) * 180 / Math.PI);
+            return "  " + what + ": " + deg(dot(r)) + "° right, " + deg(dot(u)) + "° up, " + Math.Round(Math.Sqrt(d.sqrMagnitude)) + " m\n";
         }
 
         static void Section(StringBuilder sb, string title, Transform t, Transform skip, bool always)
