@@ -180,10 +180,10 @@ public class DialogSetting : MonoBehaviour
 		{
 			Adunion4Unity.Instance.ShowVideoIcon("p28");
 		}
-		// The menu has no FPSAimInput: the mission's scene load hands it the saved value.
-		if (sensitiveChange && Resources.FindObjectsOfTypeAll<FPSAimInput>().Length > 0)
+		if (sensitiveChange)
 		{
-			// Takes the first FPSAimInput found, including inactive ones.
+			// Takes the first FPSAimInput found, including inactive ones. This throws if none
+			// exists.
 			Resources.FindObjectsOfTypeAll<FPSAimInput>()[0].SetSensitive(PlayerSave.Ins.sensitive);
 		}
 	}
