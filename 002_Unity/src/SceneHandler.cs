@@ -70,7 +70,6 @@ public class SceneHandler : MonoBehaviour
             {
                 this.FindAllScene();
                 this.SetDefaultScene();
-                storeScene.InitIAP();
             }
         });
         EventManager.registerIfNotRegister(Constants.ZCEvent.UI_Click_MissionInfo_Accept.ToString(), (object u) =>
@@ -113,6 +112,7 @@ public class SceneHandler : MonoBehaviour
 
         });
         EventManager.registerIfNotRegister(Constants.ZCEvent.ToInviteFriendScene.ToString(), ToInviteFriendScene);
+        storeScene.InitIAP();
     }
 
     private void ShowTut(bool show)
