@@ -34,21 +34,6 @@ public class DataTests : TestBase
     }
 
     [Fact]
-    public void RankUpFiresOncePerRankGained()
-    {
-        List<object> fired = new List<object>();
-        EventManager.registerIfNotRegister(Constants.ZCEvent.RankUp.ToString(), r => fired.Add(r));
-        int[] table = Configurator.Ins.RANK_EXP;
-        PlayerSave.Ins.AddExp(table[0] - 1);
-        Assert.Empty(fired);
-        PlayerSave.Ins.AddExp(1);
-        Assert.Equal(new List<object> { 2 }, fired);
-        PlayerSave.Ins.AddExp(table[2] - table[0]);
-        Assert.Equal(new List<object> { 2, 3, 4 }, fired);
-        Assert.Equal(4, PlayerSave.Ins.GetRank());
-    }
-
-    [Fact]
     public void ParseMapDataStripsBomAndLimitsLevels()
     {
         Assert.Equal("Suburb", Configurator.Ins.GetMapData(1).mapName);

@@ -20,8 +20,9 @@ public class ZombieTests : TestBase
         PlayerSave.Ins.listArchievement.Where(a => a.type == type).Sum(a => a.process);
 
     [Fact]
-    public void MissionLostToZombieHitsPaysTheFailedReward()
+    public void MissionLostToZombieHitsPaysTheFailedRewardAndItsRankUpShowsOnTheMap()
     {
+        PlayerSave.Ins.exp = Configurator.Ins.RANK_EXP[0] - 10;
         long dollar = PlayerSave.Ins.dollar;
         long gold = PlayerSave.Ins.gold;
         StartMission();
@@ -42,6 +43,9 @@ public class ZombieTests : TestBase
         string screen = GameHost.Show();
         Assert.Contains("Scene: Menu", screen);
         Assert.Contains("Mission Failed", screen);
+        GameHost.Run("tap btnOK");
+        GameHost.Wait(1);
+        Assert.Contains("DialogOK(Clone)/Desc: Congratulation you have reached rank 2", GameHost.Show());
     }
 
     static void Shoot()

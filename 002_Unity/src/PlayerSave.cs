@@ -147,7 +147,7 @@ public class PlayerSave
     }
 
     /// <summary>
-    /// Fires RankUp (boxed int) once for every rank gained.
+    /// Fires RankUp (boxed int) once for every rank gained, pooled for the world map's next OnEnable.
     /// </summary>
     public void AddExp(int v)
     {
@@ -156,7 +156,7 @@ public class PlayerSave
         for (int rank = oldRank + 1; rank <= GetRank(); rank++)
         {
             ZCAnalytics.LogUserRankUp(rank);
-            EventManager.fire(Constants.ZCEvent.RankUp.ToString(), rank);
+            EventManager.fire(Constants.ZCEvent.RankUp.ToString(), rank, true);
         }
     }
 
