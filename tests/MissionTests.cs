@@ -195,4 +195,28 @@ public class MissionTests : TestBase
         GameHost.Wait(5);
         Assert.Equal("", GameHost.Run("tap btnGrenadeLaunch"));
     }
+
+    [Fact]
+    public void LauncherGrenadeLeftBehindByBackNeitherThrowsNorStopsTheNextFight()
+    {
+        PlayerSave.Ins.GetListGunSave()[0].equipped = false;
+        PlayerSave.Ins.GetListGunSave().Add(new GunSave(ZCGun.M4A1VIP, true, 0, 90, 1));
+        ToMission();
+        GameHost.Run("tap btnGrenadeLaunch");
+        GameHost.Run("tap btnBack");
+        System.IO.TextWriter stderr = System.Console.Error;
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        System.Console.SetError(log);
+        try
+        {
+            GameHost.Wait(4);
+        }
+        finally
+        {
+            System.Console.SetError(stderr);
+        }
+        Assert.DoesNotContain("Error", log.ToString());
+        ToMission();
+        Assert.StartsWith("Scene: Suburb", GameHost.Show());
+    }
 }

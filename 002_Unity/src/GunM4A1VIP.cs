@@ -182,6 +182,8 @@ public class GunM4A1VIP : BaseGun
             // The grenade always explodes 2 s after launch, wherever it is at that moment.
             Invoker.invoke(() =>
             {
+                // No blast once the gun is gone with its mission.
+                if (this == null) return;
                 SoundPlayer.Ins.playSound(Constants.ZCSound.GrenadeBoom.ToString());
                 var grenadeFx = Instantiate(
                     ResourceLoader.Ins.Load<Object>("Fx/GrenadeExplo")) as GameObject;
