@@ -171,16 +171,29 @@ namespace Host
             return string.Empty;
         }
 
-        // As Unity's UI raycast: the waiting overlay, and the blocker behind open dialogs, cover what lies below them.
+        // As Unity's UI raycast: the waiting overlay, and the blocker behind open dialogs, cover what lies below them;
+        // the HUD's lock covers the HUD's controls drawn before it.
         static string Blocker(GameObject go)
         {
-            foreach (string cover in new[] { "Waiting", "btnBlock" })
+            foreach (string cover in new[] { "Waiting", "btnBlock", "LockHUD" })
             {
                 GameObject c = Find(cover);
-                if (c != null && !go.transform.IsChildOf(c.transform.parent))
+                if (c != null && (cover == "LockHUD" ? DrawnBefore(go.transform, c.transform) : !go.transform.IsChildOf(c.transform.parent)))
                     return go.name + " is covered by " + cover + "\n";
             }
             return null;
+        }
+
+        static bool DrawnBefore(Transform t, Transform cover)
+        {
+            foreach (Transform sibling in cover.parent)
+            {
+                if (sibling == cover)
+                    return false;
+                if (t.IsChildOf(sibling))
+                    return true;
+            }
+            return false;
         }
 
         static string Act(string cmd, GameObject go, string arg)
@@ -307,6 +320,9 @@ namespace Host
             Text text = t.GetComponent<Text>();
             if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
                 sb.Append("  " + path + ": " + text.text.Replace("\n", " ") + "\n");
+            Toggle toggle = t.GetComponent<Toggle>();
+            if (toggle != null)
+                sb.Append("  " + path + ": " + (toggle.isOn ? "on" : "off") + "\n");
             Slider slider = t.GetComponent<Slider>();
             if (slider != null)
                 sb.Append("  " + path + ": " + slider.value.ToString("0.##", CultureInfo.InvariantCulture) + " of " + slider.maxValue.ToString("0.##", CultureInfo.InvariantCulture) + "\n");

@@ -12,7 +12,9 @@ public class TrainingTests : TestBase
         long dollar = PlayerSave.Ins.dollar;
         GameHost.Run("tap btnTraining");
         GameHost.Wait(1);
-        Assert.Contains("Scene: Training", GameHost.Show());
+        string hud = GameHost.Show();
+        Assert.Contains("Scene: Training", hud);
+        Assert.Contains("List/Life2: on", hud);
         Assert.False(GameObject.Find("HPAndArmor") != null || GameObject.Find("btnMedkit") != null || GameObject.Find("btnGrenade") != null);
         // Shoots two soldiers, then only civilians, whenever one stands in front of the gun (the nub at x 0).
         HashSet<Bia> soldiersHit = new HashSet<Bia>();

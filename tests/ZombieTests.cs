@@ -20,7 +20,7 @@ public class ZombieTests : TestBase
         PlayerSave.Ins.listArchievement.Where(a => a.type == type).Sum(a => a.process);
 
     [Fact]
-    public void MissionLostToZombieHitsPaysTheFailedRewardAndItsRankUpShowsOnTheMap()
+    public void MissionLostToZombieHitsLocksTheHudPaysTheFailedRewardAndShowsTheRankUpOnTheMap()
     {
         PlayerSave.Ins.exp = Configurator.Ins.RANK_EXP[0] - 10;
         long dollar = PlayerSave.Ins.dollar;
@@ -33,6 +33,9 @@ public class ZombieTests : TestBase
         }
         Assert.False(player.IsAlive());
         Assert.Contains("Mission Failed", GameHost.Show());
+        int medkits = PlayerSave.Ins.medKitNum;
+        Assert.Contains("btnMedkit is covered by LockHUD", GameHost.Run("tap btnMedkit"));
+        Assert.Equal(medkits, PlayerSave.Ins.medKitNum);
         MapDataParser.Map map = Configurator.Ins.GetMapData(MissionResultData.Ins.missionNum);
         int failedDollar = (int)(map.reward.dollar * Configurator.Ins.GetFailedMissionRewardDollarMul());
         Assert.Equal(dollar + failedDollar, PlayerSave.Ins.dollar);
