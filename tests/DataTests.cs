@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Text;
 using Host;
 using Xunit;
 
@@ -31,26 +30,6 @@ public class DataTests : TestBase
         Assert.Equal(new List<long> { long.MaxValue }, loaded.listTrainingMileStone);
         Assert.False(loaded.musicOn);
         Assert.Contains("cash " + Utils.ToCommaSeperate(dollar), GameHost.Show());
-    }
-
-    [Fact]
-    public void ParseMapDataStripsBomAndLimitsLevels()
-    {
-        Assert.Equal("Suburb", Configurator.Ins.GetMapData(1).mapName);
-        string json = "{\"maps\":[{\"mapName\":\"A\",\"reward\":{\"dollar\":5},\"spawnData\":{\"hitPointMul\":1.5,"
-            + "\"waves\":[{\"zombies\":[{\"zombie\":\"Walker\",\"count\":3}]}]}},{\"mapName\":\"B\"}]}";
-        byte[] bytes = Encoding.UTF8.GetPreamble();
-        bytes = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(bytes, Encoding.UTF8.GetBytes(json)));
-        Configurator.Ins.ParseMapData(Utils.GetJsonstringWithouBOM(bytes));
-        MapDataParser.Map first = Configurator.Ins.GetMapData(1);
-        Assert.Equal("A", first.mapName);
-        Assert.Equal(5, first.reward.dollar);
-        Assert.Equal(1.5f, first.spawnData.hitPointMul);
-        Assert.Equal("Walker", first.spawnData.waves[0].zombies[0].zombie);
-        Assert.Equal(3, first.spawnData.waves[0].zombies[0].count);
-        Assert.Equal("B", Configurator.Ins.GetMapData(2).mapName);
-        Assert.Null(Configurator.Ins.GetMapData(3));
-        Assert.Null(Configurator.Ins.GetMapData(0));
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System.Linq;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -146,5 +147,31 @@ public class MenuTests : TestBase
         GameHost.Run("offline");
         GameHost.Run("tap btnInvite");
         Assert.Contains("open dialog DialogOK", GameHost.Show());
+    }
+
+    [Fact]
+    public void GetDataLoadsTheMapsFromTheFileServer()
+    {
+        string folder = System.IO.Directory.CreateTempSubdirectory().FullName;
+        byte[] json = System.Text.Encoding.UTF8.GetBytes("{\"maps\":[{\"mapName\":\"Hospital\",\"mapDesc\":\"Served\",\"reward\":{\"dollar\":7}}]}");
+        System.IO.File.WriteAllBytes(System.IO.Path.Combine(folder, "YOUR_MAP_DATA_FILE_ID"), new byte[] { 0xEF, 0xBB, 0xBF }.Concat(json).ToArray());
+        System.Environment.SetEnvironmentVariable("WWW_FOLDER", folder);
+        try
+        {
+            GameHost.Run("tap btnSetting");
+            GameHost.Run("tap btnGetData");
+            GameHost.Run("tap btnCancel");
+            GameHost.Wait(1);
+            GameHost.Run("tap LevelChoose(Clone)");
+            GameHost.Wait(1);
+            string screen = GameHost.Show();
+            Assert.Contains("MissionName: Hospital", screen);
+            Assert.Contains("RewardDollar: 7\n", screen);
+        }
+        finally
+        {
+            System.Environment.SetEnvironmentVariable("WWW_FOLDER", null);
+            System.IO.Directory.Delete(folder, true);
+        }
     }
 }

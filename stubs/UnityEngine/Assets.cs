@@ -64,7 +64,8 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip c) { }
     }
 
-    // No network exists: http(s) ends at once with an error; file:// reads the file.
+    // No network exists: file:// reads the file. The file server's stand-in: while online, any other address reads the
+    // file named by the address's part after its last '/' or '=' from the folder that WWW_FOLDER names; else an error.
     public class WWW
     {
         public string error { get; }
@@ -74,12 +75,16 @@ namespace UnityEngine
         public Texture2D texture => new Texture2D();
         public WWW(string url)
         {
-            if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+            string folder = Environment.GetEnvironmentVariable("WWW_FOLDER");
+            string path = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? new Uri(url).LocalPath
+                : Engine.Online && !string.IsNullOrEmpty(folder) ? Path.Combine(folder, url.Substring(url.LastIndexOfAny(new[] { '/', '=' }) + 1)) : null;
+            if (path == null)
             {
-                try { bytes = File.ReadAllBytes(new Uri(url).LocalPath); }
-                catch (Exception e) { error = e.Message; }
+                error = "no network";
+                return;
             }
-            else error = "no network";
+            try { bytes = File.ReadAllBytes(path); }
+            catch (Exception e) { error = e.Message; }
         }
     }
 }
