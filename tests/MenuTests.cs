@@ -174,4 +174,18 @@ public class MenuTests : TestBase
             System.IO.Directory.Delete(folder, true);
         }
     }
+
+    [Fact]
+    public void DesignerToolboxResetsTheDataAndPlaysATypedLevel()
+    {
+        PlayerSave.Ins.AddDollar(1000);
+        PlayerSave.Ins.exp = 600;
+        GameHost.Run("tap btnResetData");
+        Assert.Contains("Top menu: cash 5,000, gold 100, Rank 1", GameHost.Show());
+        Assert.Equal(5000, Saved().dollar);
+        GameHost.Run("type LevelNum 3");
+        GameHost.Run("tap btnPlay");
+        GameHost.Wait(1);
+        Assert.Contains("MissionName: " + Configurator.Ins.GetMapData(3).mapName, GameHost.Show());
+    }
 }

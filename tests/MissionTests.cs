@@ -219,4 +219,40 @@ public class MissionTests : TestBase
         ToMission();
         Assert.StartsWith("Scene: Suburb", GameHost.Show());
     }
+
+    [Fact]
+    public void PauseFreezesTheZombiesCancelResumesAndHomeLeaves()
+    {
+        ToMission();
+        GameHost.Run("tap TapToStart");
+        GameHost.Wait(1);
+        GameHost.Run("tap btnPause");
+        Transform zombie = Object.FindObjectsOfType<BaseZombie>().First().transform;
+        Vector3 at = zombie.position;
+        GameHost.Wait(1);
+        Assert.True((zombie.position - at).magnitude < 0.01f);
+        GameHost.Run("tap btnCancel");
+        GameHost.Wait(1);
+        Assert.True((zombie.position - at).magnitude > 0.1f);
+        GameHost.Run("tap btnPause");
+        GameHost.Run("tap btnAccept");
+        GameHost.Wait(1);
+        Assert.StartsWith("Scene: Menu", GameHost.Show());
+    }
+
+    [Fact]
+    public void MedkitHealsAndWithNoneLeftItsVideoGivesOne()
+    {
+        PlayerSave.Ins.medKitNum = 1;
+        ToMission();
+        Player().SetCurHP(40);
+        GameHost.Run("tap btnMedkit");
+        Assert.Equal(Player().GetMaxHP(), Player().GetCurHP());
+        Assert.Equal(0, ReloadSave().medKitNum);
+        GameHost.Run("tap btnMedkit");
+        Assert.Contains("No medkit left", GameHost.Show());
+        GameHost.Run("tap btnYes");
+        GameHost.Wait(0.5f);
+        Assert.Equal(1, ReloadSave().medKitNum);
+    }
 }

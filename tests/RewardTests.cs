@@ -126,4 +126,18 @@ public class RewardTests : TestBase
         Assert.DoesNotContain("DialogTrainingCountDown", screen);
         Assert.Contains("internet", screen.ToLower());
     }
+
+    [Fact]
+    public void ResultVideoIconDoublesTheRewardOnce()
+    {
+        BackFromWonMission();
+        long dollar = PlayerSave.Ins.dollar;
+        // The icon's place: 90 % across and at the top of the 1280 x 720 screen.
+        GameHost.Run("touch 1152 672");
+        GameHost.Wait(0.5f);
+        Assert.Equal(dollar + 600, Saved().dollar);
+        GameHost.Run("touch 1152 672");
+        GameHost.Wait(0.5f);
+        Assert.Equal(dollar + 600, PlayerSave.Ins.dollar);
+    }
 }
