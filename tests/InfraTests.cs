@@ -75,6 +75,12 @@ public class InfraTests : TestBase
         GameObject b = Pool.getGameObject(res);
         Assert.Same(a, b);
         Assert.True(b.activeSelf);
+
+        // initPool for a source already pooled: what it builds is handed out.
+        Pool.initPool(res, 1);
+        Pool.initPool(res, 1);
+        Assert.Equal("Pool Container", Pool.getGameObject(res).transform.parent.name);
+        Assert.Equal("Pool Container", Pool.getGameObject(res).transform.parent.name);
     }
 
     static IGraphResult Graph(WWW www)

@@ -18,7 +18,18 @@ public class MenuTests : TestBase
     [Fact]
     public void StartShowsTheSavedMoneyAndRank()
     {
-        Restart(p => { p.dollar = 12345; p.gold = 67; p.exp = 600; });
+        System.IO.TextWriter stderr = System.Console.Error;
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        System.Console.SetError(log);
+        try
+        {
+            Restart(p => { p.dollar = 12345; p.gold = 67; p.exp = 600; });
+        }
+        finally
+        {
+            System.Console.SetError(stderr);
+        }
+        Assert.DoesNotContain("Error", log.ToString());
         string screen = GameHost.Show();
         Assert.Contains("== WorldMapScene ==", screen);
         Assert.Contains("Top menu: cash 12,345, gold 67, Rank 2", screen);
@@ -55,7 +66,7 @@ public class MenuTests : TestBase
     public void ContinuedStreakOpensDailyBonusThatPaysOnce()
     {
         int today = Utils.GetCurrentDayOfYear();
-        Restart(p => { p.lastLoginDay = today - 1; p.loginStreak = 1; });
+        Restart(p => { p.lastLoginDay = System.DateTime.Now.AddDays(-1).DayOfYear; p.loginStreak = 1; });
         Assert.Equal(2, Saved().loginStreak);
         Assert.Equal(today, Saved().lastLoginDay);
         string screen = GameHost.Show();
@@ -76,13 +87,17 @@ public class MenuTests : TestBase
     public void StreakWrapsAfterTheLastDayAndRestartsAfterAGap()
     {
         int today = Utils.GetCurrentDayOfYear();
-        Restart(p => { p.lastLoginDay = today - 1; p.loginStreak = 7; });
+        Restart(p => { p.lastLoginDay = System.DateTime.Now.AddDays(-1).DayOfYear; p.loginStreak = 7; });
         Assert.Equal(1, Saved().loginStreak);
         Assert.Contains("Day1/Today: Today", GameHost.Show());
 
         Restart(p => { p.lastLoginDay = today - 3; p.loginStreak = 4; });
         Assert.Equal(1, Saved().loginStreak);
         Assert.DoesNotContain("DialogDailyBonus", GameHost.Show());
+
+        // Last seen on a day of last year that falls after today's day of year.
+        Restart(p => { p.lastLoginDay = today + 1; p.loginStreak = 4; });
+        Assert.Equal(1, Saved().loginStreak);
     }
 
     [Fact]
@@ -180,6 +195,8 @@ public class MenuTests : TestBase
     {
         PlayerSave.Ins.AddDollar(1000);
         PlayerSave.Ins.exp = 600;
+        GameHost.Run("key R");
+        Assert.Equal(6000, PlayerSave.Ins.dollar);
         GameHost.Run("tap btnResetData");
         Assert.Contains("Top menu: cash 5,000, gold 100, Rank 1", GameHost.Show());
         Assert.Equal(5000, Saved().dollar);

@@ -65,9 +65,40 @@ public class TrainingTests : TestBase
     {
         long end = Utils.GetSecondSineEpoch() + 3000;
         PlayerSave.Ins.listTrainingMileStone.AddRange(new long[] { end, end, end });
+        // Opened and closed twice first: the video still starts Training once.
+        for (int i = 0; i < 2; i++)
+        {
+            GameHost.Run("tap btnTraining");
+            GameHost.Run("tap btnOK");
+            GameHost.Wait(1);
+        }
         GameHost.Run("tap btnTraining");
         GameHost.Run("tap btnWatchVideo");
         GameHost.Wait(1.5f);
         Assert.Contains("Scene: Training", GameHost.Show());
+        Assert.Equal(1, PlayerSave.Ins.listArchievement.Single(a => a.type == Constants.ArchievementType.PlayTraining).process);
+    }
+
+    [Fact]
+    public void DummyShotWhileSinkingIsNotCountedAndGoesDownOnce()
+    {
+        GameHost.Run("tap btnTraining");
+        HashSet<Bia> up = new HashSet<Bia>();
+        Bia sinking = null;
+        for (int i = 0; i < 300 && sinking == null; i++)
+        {
+            GameHost.Wait(GameHost.FrameStep);
+            Bia[] bias = Object.FindObjectsOfType<Bia>();
+            sinking = bias.FirstOrDefault(b => up.Contains(b) && b.transform.position.y < -0.01f);
+            up.UnionWith(bias.Where(b => b.transform.position.y > -0.001f));
+        }
+        int downs = 0;
+        EventManager.registerIfNotRegister(Constants.ZCEvent.OnBiaShowedDown.ToString(), d => downs += d == sinking ? 1 : 0);
+        Transform cam = Camera.main.transform;
+        Vector3 target = sinking.transform.position + Vector3.up;
+        Object.FindObjectsOfType<BulletTracing>()[0].Trace(new Ray(cam.position, target - cam.position), 100, 1);
+        GameHost.Wait(1.5f);
+        Assert.False(sinking.IsHitted());
+        Assert.Equal(1, downs);
     }
 }

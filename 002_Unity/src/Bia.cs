@@ -54,6 +54,7 @@ public class Bia : MonoBehaviour {
 		// twice.
 		if (isCivilian && isHited)
 			return;
+		showingDown = true;
 
 		LeanTween.move (gameObject, new Vector3 (transform.position.x, downPointY, transform.position.z), 0.5f)
 			.setOnComplete (() => {

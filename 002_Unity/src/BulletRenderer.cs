@@ -36,6 +36,7 @@ public class BulletRenderer : MonoBehaviour
         Vector3 position = ray.origin + ray.direction * 5.0f;
         GameObject gameObj = Pool.getGameObject(resBullet);
         currentLineRenderer = gameObj.GetComponent<LineRenderer>();
+        LineRenderer line = currentLineRenderer;
         // Blue acts as the "not yet captured" marker; a line whose real end colour is blue would
         // be captured again on every shot.
         if (originalLineColor == Color.blue)
@@ -47,7 +48,7 @@ public class BulletRenderer : MonoBehaviour
         // restores the colour so a reused line starts from the original.
         LeanTween.value(currentLineRenderer.gameObject, (Color color) =>
         {
-             currentLineRenderer.endColor = color;
+             line.endColor = color;
         },currentLineRenderer.endColor, currentLineRenderer.startColor,0.2f)
         .setOnComplete((object bulletToReused)=>{
             ReuseBullet(bulletToReused as LineRenderer);        

@@ -50,6 +50,7 @@ public class CText : MonoBehaviour
 		if (needToTranslate)
 		{
             originalKey = key;
+            pars = null;
 
 			// The stored key keeps its spaces; only the lookup uses the trimmed key.
 			key = key.Trim();
@@ -66,8 +67,7 @@ public class CText : MonoBehaviour
 	{
         originalKey = key;
         this.pars = pars;
-        // Without parameters this falls through to plain translation, leaving pars as the empty
-        // array.
+        // Without parameters this falls through to plain translation.
         if (pars.Length == 0)
 		{
 			SetText(key);
@@ -75,9 +75,7 @@ public class CText : MonoBehaviour
 		}
         key = key.Trim();
         string value = Language.Ins.Translate(key);
-        // The formatted text uses the key, not value, so parameterised strings show the
-        // untranslated key.
-        _GetText().text = string.Format(key, pars);
+        _GetText().text = string.Format(value, pars);
 	}
 
     public void SetText(LanString lanStr, bool needToTrans = true)

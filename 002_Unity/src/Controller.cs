@@ -674,12 +674,14 @@ public class Controller : MonoBehaviour
 
 	void Update ()
 	{
+#if UNITY_EDITOR
 		if (Input.GetKeyDown(KeyCode.R))
 		{
 			PlayerSave.Ins.Reset();
 			PlayerSave.Ins.Save();
 			TopMenu.Ins.UpdateView();
 		}
+#endif
 		// The flag is set elsewhere; it is read and cleared once per frame, and each time it gives
 		// one bullet pack for free.
 		if (GameUtils.bulletFlag)

@@ -42,7 +42,9 @@ public class DialogTrainingCountDown : MonoBehaviour
         EventManager.removeListener(ZCEvent.TapjoyWatchVideoForTrainingComplete.ToString(), OnWatchVideoComplete);
     }
 
-    void OnWatchVideoComplete(object data)
+    // Static, so every popup registers the same listener, once; it outlives the popup, which closes
+    // when the video is requested.
+    static void OnWatchVideoComplete(object data)
     {
     	
         SceneHandler.ToTraining();

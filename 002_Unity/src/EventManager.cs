@@ -64,6 +64,8 @@ public class EventManager {
 		if (eventPool.ContainsKey (eventType)) 
 		{
 			Invoker.invokeLaterFrame (() => {
+				if (!eventPool.ContainsKey (eventType))
+					return;
 				listener.Invoke (eventPool[eventType]);
 				eventPool.Remove(eventType);
 			});

@@ -8,9 +8,9 @@ public class Fx {
                int curCoin = 0;
                if (fromValue == -99 && text.GetText() != string.Empty)
                {
-                curCoin = int.Parse(text.GetText());
+                curCoin = int.Parse(text.GetText(), System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture);
             }
-            else
+            else if (fromValue != -99)
             {
                 curCoin = fromValue;
             }

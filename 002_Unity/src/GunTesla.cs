@@ -112,8 +112,8 @@ public class GunTesla : BaseGun
                 if (hit.collider != null && hit.collider.gameObject.layer == layerDynamicObj)
                 {
                     BaseZombie baseZombie = GetBaseZombieFrom(hit.collider.transform.root.gameObject);
-                    // Applied every frame the beam touches, so total damage grows with frame rate.
-                    baseZombie.OnHitByTesla(50.0f);
+                    // 50 damage for each second the beam touches.
+                    if (baseZombie != null) baseZombie.OnHitByTesla(50.0f * Time.deltaTime);
                 }
 				// Line end is always 5 units down the view ray, not the hit point.
 				Vector3 hitEnd = ray.origin + ray.direction * 5;

@@ -119,8 +119,8 @@ public class IngameHUD : MonoBehaviour
 
     private void OnEnable()
     {
-        // Unlike Awake, this does not check Tuts for null.
-        Utils.FindDeepChild(Tuts.transform, "ZombieSquad").gameObject.SetActive(false);
+        // Tuts may be absent, as in Awake.
+        if (Tuts != null) Utils.FindDeepChild(Tuts.transform, "ZombieSquad").gameObject.SetActive(false);
     }
 
     private void OnDisable() { }

@@ -98,9 +98,8 @@ public class Pool : MonoBehaviour
 		}
 		else
 		{
-            // When the source is already pooled, this new list is never stored, so the instances
-            // built below go under the container but are never handed out.
-            list = new List<GameObject>(num);
+            // When the source is already pooled, the instances built below join its stored list.
+            list.Capacity = list.Count + num;
 		}
 		for (int i = 0; i < num; i++)
 		{

@@ -70,6 +70,7 @@ public class SceneHandler : MonoBehaviour
             {
                 this.FindAllScene();
                 this.SetDefaultScene();
+                storeScene.InitIAP();
             }
         });
         EventManager.registerIfNotRegister(Constants.ZCEvent.UI_Click_MissionInfo_Accept.ToString(), (object u) =>
@@ -112,7 +113,6 @@ public class SceneHandler : MonoBehaviour
 
         });
         EventManager.registerIfNotRegister(Constants.ZCEvent.ToInviteFriendScene.ToString(), ToInviteFriendScene);
-        storeScene.InitIAP();
     }
 
     private void ShowTut(bool show)

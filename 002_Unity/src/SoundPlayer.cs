@@ -20,14 +20,10 @@ public class SoundPlayer : MonoBehaviour
         if (ins == null) {
             ins = GetComponent<SoundPlayer>();
         }
-	}
-
-    void Start()
-    {
-		// Sources are created in Start, so play or mute calls before Start fail.
+		// Sources are created in Awake, so play or mute calls from other Start or Awake methods find them.
 		auSourceMultiple = gameObject.AddComponent<AudioSource>();
 		musicSourceSingle = gameObject.AddComponent<AudioSource>();
-    }
+	}
 
     public void initSound(Dictionary<string,AudioClip> dicSound)
 	{

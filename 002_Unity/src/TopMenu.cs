@@ -47,11 +47,10 @@ public class TopMenu : MonoBehaviour
             EventManager.fire(Constants.ZCEvent.UI_ToStoreScene.ToString(), "gold");
         });
 
-        // Registered only once across scene loads; the listener keeps the button of the menu that
-        // registered it.
+        // Each menu registers a new lambda; every one of them updates the current menu's button.
         EventManager.registerIfNotRegister(Constants.ZCEvent.RewardVideoAvailable.ToString(), (object available) =>
         {
-            btnFreeGold.interactable = (bool)available;
+            ins.btnFreeGold.interactable = (bool)available;
         });
 
         // Hidden at start regardless of video availability; the event above only changes

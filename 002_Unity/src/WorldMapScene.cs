@@ -17,9 +17,9 @@ public class WorldMapScene : MonoBehaviour
 
 			// This is yesterday's day of year. A stored lastLoginDay equal to it means the player
 			// came back on the next day, so the streak continues. For example, today 100 and
-			// stored 99 gives streak + 1. If the stored day is already today, neither branch runs
-			// and the streak stays as it is.
-			int currentDay = Utils.GetCurrentDayOfYear() - 1;
+			// stored 99 gives streak + 1, and today 1 with stored 365 (or 366) too. Any other day
+			// but today resets the streak; if the stored day is already today, it stays as it is.
+			int currentDay = System.DateTime.Now.AddDays(-1).DayOfYear;
 
 			if (PlayerSave.Ins.lastLoginDay == currentDay) {
 				PlayerSave.Ins.loginStreak++;
@@ -34,7 +34,7 @@ public class WorldMapScene : MonoBehaviour
 				// showing it.
 				DialogDailyBonus dialog = DialogMan.Ins.CreateDialogDailyLogin ();
 
-			} else if (PlayerSave.Ins.lastLoginDay < currentDay) {
+			} else if (PlayerSave.Ins.lastLoginDay != Utils.GetCurrentDayOfYear ()) {
 				PlayerSave.Ins.loginStreak = 1;
 			}
 			// Stores today's day, not currentDay, so tomorrow's check matches it against its own
