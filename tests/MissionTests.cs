@@ -173,7 +173,9 @@ public class MissionTests : TestBase
         GameHost.Run("tap btnBuyAmmo");
         Assert.Equal(dollar - cfg.bulletPrice, PlayerSave.Ins.dollar);
         Assert.Equal(reserve + cfg.bulletPack, Reserve(ZCGun.Glock).currentBullet);
-        Assert.Contains("Ammo2: " + (reserve + cfg.bulletPack), GameHost.Show());
+        string screen = GameHost.Show();
+        Assert.Contains("Ammo2: " + (reserve + cfg.bulletPack), screen);
+        Assert.DoesNotContain("open dialog", screen);
         // Without the money, nothing is bought.
         PlayerSave.Ins.dollar = cfg.bulletPrice - 1;
         GameHost.Run("tap btnBuyAmmo");
@@ -238,6 +240,8 @@ public class MissionTests : TestBase
         GameHost.Run("tap btnAccept");
         GameHost.Wait(1);
         Assert.StartsWith("Scene: Menu", GameHost.Show());
+        // The map's start ran through: FirstTimePlay, pooled a second time, did not stop it.
+        Assert.Null(GameHost.Find("btnInviteFriend"));
     }
 
     [Fact]
