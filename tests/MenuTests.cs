@@ -18,18 +18,7 @@ public class MenuTests : TestBase
     [Fact]
     public void StartShowsTheSavedMoneyAndRank()
     {
-        System.IO.TextWriter stderr = System.Console.Error;
-        System.IO.StringWriter log = new System.IO.StringWriter();
-        System.Console.SetError(log);
-        try
-        {
-            Restart(p => { p.dollar = 12345; p.gold = 67; p.exp = 600; });
-        }
-        finally
-        {
-            System.Console.SetError(stderr);
-        }
-        Assert.DoesNotContain("Error", log.ToString());
+        Assert.DoesNotContain("Error", ErrorLog(() => Restart(p => { p.dollar = 12345; p.gold = 67; p.exp = 600; })));
         string screen = GameHost.Show();
         Assert.Contains("== WorldMapScene ==", screen);
         Assert.Contains("Top menu: cash 12,345, gold 67, Rank 2", screen);

@@ -206,18 +206,7 @@ public class MissionTests : TestBase
         ToMission();
         GameHost.Run("tap btnGrenadeLaunch");
         GameHost.Run("tap btnBack");
-        System.IO.TextWriter stderr = System.Console.Error;
-        System.IO.StringWriter log = new System.IO.StringWriter();
-        System.Console.SetError(log);
-        try
-        {
-            GameHost.Wait(4);
-        }
-        finally
-        {
-            System.Console.SetError(stderr);
-        }
-        Assert.DoesNotContain("Error", log.ToString());
+        Assert.DoesNotContain("Error", ErrorLog(() => GameHost.Wait(4)));
         ToMission();
         Assert.StartsWith("Scene: Suburb", GameHost.Show());
     }

@@ -13,6 +13,23 @@ public abstract class TestBase : IDisposable
         GameHost.Boot();
     }
 
+    // What the game logs to standard error while the action runs.
+    protected static string ErrorLog(Action action)
+    {
+        TextWriter stderr = Console.Error;
+        StringWriter log = new StringWriter();
+        Console.SetError(log);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetError(stderr);
+        }
+        return log.ToString();
+    }
+
     public virtual void Dispose()
     {
         File.Delete(prefsPath);
