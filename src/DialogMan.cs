@@ -79,16 +79,16 @@ public class DialogMan : MonoBehaviour
 
     internal DialogConfirmBuy CreateDialogConfirmBuy()
     {
-        var staticObject = (GameObject)Instantiate(Resources.Load("UI/DialogConfimBuy"));
-        DialogConfirmBuy dialog = staticObject.GetComponent<DialogConfirmBuy>();
+        var dialogObject = (GameObject)Instantiate(Resources.Load("UI/DialogConfimBuy"));
+        DialogConfirmBuy dialog = dialogObject.GetComponent<DialogConfirmBuy>();
         InitDialog(dialog.gameObject);
         return dialog;
     }
 
     internal DialogDailyBonus CreateDialogDailyLogin()
     {
-        var staticObject = (GameObject)Instantiate(Resources.Load("UI/DialogDailyBonus"));
-        DialogDailyBonus dialog = staticObject.GetComponent<DialogDailyBonus>();
+        var dialogObject = (GameObject)Instantiate(Resources.Load("UI/DialogDailyBonus"));
+        DialogDailyBonus dialog = dialogObject.GetComponent<DialogDailyBonus>();
         InitDialog(dialog.gameObject);
         return dialog;
     }
@@ -111,8 +111,8 @@ public class DialogMan : MonoBehaviour
 
     internal DialogYesNo CreateDialogYesNo()
     {
-        var staticObject = (GameObject)Instantiate(ResourceLoader.Ins.Load<UnityEngine.Object>("UI/DialogYesNo", true));
-        DialogYesNo dialog = staticObject.GetComponent<DialogYesNo>();
+        var dialogObject = (GameObject)Instantiate(ResourceLoader.Ins.Load<UnityEngine.Object>("UI/DialogYesNo", true));
+        DialogYesNo dialog = dialogObject.GetComponent<DialogYesNo>();
         InitDialog(dialog.gameObject);
         return dialog;
     }
@@ -135,24 +135,24 @@ public class DialogMan : MonoBehaviour
 
     internal DialogOK CreateOKDialog()
     {
-        var staticObject = (GameObject)Instantiate(Resources.Load("UI/DialogOK"));
-        DialogOK dialog = staticObject.GetComponent<DialogOK>();
+        var dialogObject = (GameObject)Instantiate(Resources.Load("UI/DialogOK"));
+        DialogOK dialog = dialogObject.GetComponent<DialogOK>();
         InitDialog(dialog.gameObject);
         return dialog;
     }
 
     public DialogEquipWeapon CreateDialogEquipWeapon()
     {
-        var staticObject = (GameObject)Instantiate(Resources.Load("UI/DialogEquipWeapon"));
-        DialogEquipWeapon dialog = staticObject.GetComponent<DialogEquipWeapon>();
+        var dialogObject = (GameObject)Instantiate(Resources.Load("UI/DialogEquipWeapon"));
+        DialogEquipWeapon dialog = dialogObject.GetComponent<DialogEquipWeapon>();
         InitDialog(dialog.gameObject);
         return dialog;
     }
 
     public DialogSetting CreateDialogSeting()
     {
-        var staticObject = (GameObject)Instantiate(ResourceLoader.Ins.Load<UnityEngine.Object>("UI/DialogSetting", true));
-        DialogSetting dialog = staticObject.GetComponent<DialogSetting>();
+        var dialogObject = (GameObject)Instantiate(ResourceLoader.Ins.Load<UnityEngine.Object>("UI/DialogSetting", true));
+        DialogSetting dialog = dialogObject.GetComponent<DialogSetting>();
         InitDialog(dialog.gameObject);
         return dialog;
     }
@@ -179,24 +179,24 @@ public class DialogMan : MonoBehaviour
 
     internal DialogTrainingCountDown CreateDialogTrainingCountDown()
     {
-        var staticObject = (GameObject)Instantiate(ResourceLoader.Ins.Load<UnityEngine.Object>("UI/DialogTrainingCountDown", true));
-        DialogTrainingCountDown dialog = staticObject.GetComponent<DialogTrainingCountDown>();
+        var dialogObject = (GameObject)Instantiate(ResourceLoader.Ins.Load<UnityEngine.Object>("UI/DialogTrainingCountDown", true));
+        DialogTrainingCountDown dialog = dialogObject.GetComponent<DialogTrainingCountDown>();
         InitDialog(dialog.gameObject);
         return dialog;
     }
 
     public DialogFirstTimeCharge CreateDialogFirstTimeCharge()
     {
-        var staticObject = (GameObject)Instantiate(ResourceLoader.Ins.Load<UnityEngine.Object>("UI/DialogFirstTimeCharge", true));
-        DialogFirstTimeCharge dialog = staticObject.GetComponent<DialogFirstTimeCharge>();
+        var dialogObject = (GameObject)Instantiate(ResourceLoader.Ins.Load<UnityEngine.Object>("UI/DialogFirstTimeCharge", true));
+        DialogFirstTimeCharge dialog = dialogObject.GetComponent<DialogFirstTimeCharge>();
         InitDialog(dialog.gameObject);
         return dialog;
     }
 
     internal void CreateDialogOfferWallFailed()
     {
-        var staticObject = (GameObject)Instantiate(ResourceLoader.Ins.Load<UnityEngine.Object>("UI/DialogOfferWallFailed", true));
-        DialogOfferWallFailed dialog = staticObject.GetComponent<DialogOfferWallFailed>();
+        var dialogObject = (GameObject)Instantiate(ResourceLoader.Ins.Load<UnityEngine.Object>("UI/DialogOfferWallFailed", true));
+        DialogOfferWallFailed dialog = dialogObject.GetComponent<DialogOfferWallFailed>();
         InitDialog(dialog.gameObject);
     }
 }

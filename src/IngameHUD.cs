@@ -221,9 +221,9 @@ public class IngameHUD : MonoBehaviour
     private void OnGunReloaded(object obj)
     {
         // The event payload is an int array whose first element is the remaining bullet count; any
-        // other payload type makes tmp null and throws.
-        int[] tmp = obj as int[];
-        UpdateGunAmmo(tmp[0]);
+        // other payload type makes bullets null and throws.
+        int[] bullets = obj as int[];
+        UpdateGunAmmo(bullets[0]);
     }
     /// <summary>
     /// Both ammo indicators are hidden first so exactly one of imgInf or txtAmmo2 ends up visible.

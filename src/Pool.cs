@@ -26,7 +26,7 @@ public class Pool : MonoBehaviour
 
     public static void initPool(UnityEngine.Object res,int num)
 	{
-        ins.insInitPoolName(res, num);
+        ins.insInitPool(res, num);
 	}
 
     public static GameObject getGameObject(UnityEngine.Object res)
@@ -87,7 +87,7 @@ public class Pool : MonoBehaviour
 		return gameObj;
 	}
 
-	void insInitPoolName(UnityEngine.Object res, int num)
+	void insInitPool(UnityEngine.Object res, int num)
 	{
 		List<GameObject> list = null;
 		dicPool.TryGetValue(res, out list);

@@ -19,9 +19,9 @@ public class WorldMapScene : MonoBehaviour
 			// came back on the next day, so the streak continues. For example, today 100 and
 			// stored 99 gives streak + 1, and today 1 with stored 365 (or 366) too. Any other day
 			// but today resets the streak; if the stored day is already today, it stays as it is.
-			int currentDay = System.DateTime.Now.AddDays(-1).DayOfYear;
+			int yesterday = System.DateTime.Now.AddDays(-1).DayOfYear;
 
-			if (PlayerSave.Ins.lastLoginDay == currentDay) {
+			if (PlayerSave.Ins.lastLoginDay == yesterday) {
 				PlayerSave.Ins.loginStreak++;
 
 				int maxStreak = Configurator.Ins.GetDailyBonusCfg ().Count;
@@ -37,7 +37,7 @@ public class WorldMapScene : MonoBehaviour
 			} else if (PlayerSave.Ins.lastLoginDay != Utils.GetCurrentDayOfYear ()) {
 				PlayerSave.Ins.loginStreak = 1;
 			}
-			// Stores today's day, not currentDay, so tomorrow's check matches it against its own
+			// Stores today's day, not yesterday, so tomorrow's check matches it against its own
 			// yesterday.
 			PlayerSave.Ins.lastLoginDay = Utils.GetCurrentDayOfYear ();
 			PlayerSave.Ins.Save ();
