@@ -284,8 +284,8 @@ public class Adunion4Unity
         if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)
         {
             Vector3 position = Input.GetTouch(0).position;
-            float x = position.x * 1.0f;
-            float y = position.y * 1.0f;
+            float x = position.x;
+            float y = position.y;
             bool flag = mAndroidAdClass.CallStatic<bool>("checkVideoIconClick", x, y);
             Debug.Log("+++ CheckInVideoIconArea : x: " + x + " y: " + y + "flag: " + flag);
             return flag ;

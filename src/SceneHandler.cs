@@ -173,7 +173,6 @@ public class SceneHandler : MonoBehaviour
         else
         {
             worldMapScene.gameObject.SetActive(true);
-            Transform staticLayer = Utils.FindDeepChild(tCanvas, "StaticLayer");
             Transform tStaticLayer = Utils.FindDeepChild(this.tCanvas.transform, "StaticLayer");
             tStaticLayer.gameObject.SetActive(true);
         }

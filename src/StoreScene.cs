@@ -478,7 +478,7 @@ public class StoreScene : MonoBehaviour {
 
 	public void VideoCallback_store()
 	{
-		PlayerSave.Ins.AddGold((long)50);
+		PlayerSave.Ins.AddGold(50);
 		Adunion4Unity.Instance.Toast("Congratulation! Get 50 gold !");
 		PlayerSave.Ins.Save();
 		TopMenu.Ins.UpdateView();

@@ -32,7 +32,7 @@ public class WorldMapScene : MonoBehaviour
 				}
 				// The dialog opens only on a continued streak. A reset streak is saved without
 				// showing it.
-				DialogDailyBonus dialog = DialogMan.Ins.CreateDialogDailyLogin ();
+				DialogMan.Ins.CreateDialogDailyLogin ();
 
 			} else if (PlayerSave.Ins.lastLoginDay != Utils.GetCurrentDayOfYear ()) {
 				PlayerSave.Ins.loginStreak = 1;
@@ -77,7 +77,7 @@ public class WorldMapScene : MonoBehaviour
 		Button btnEvent = Utils.FindDeepChild (transform, "btnEvent").GetComponent<Button> ();
 		btnEvent.onClick.AddListener (()=> {
 		
-			DialogFirstTimeCharge dlg = DialogMan.Ins.CreateDialogFirstTimeCharge();
+			DialogMan.Ins.CreateDialogFirstTimeCharge();
 			
 		});
 
@@ -86,7 +86,7 @@ public class WorldMapScene : MonoBehaviour
 		});
 
 		Utils.FindDeepChild (transform, "btnDailyLogin").GetComponent<Button> ().onClick.AddListener (() => {
-			DialogDailyBonus dlg =DialogMan.Ins.CreateDialogDailyLogin();
+			DialogMan.Ins.CreateDialogDailyLogin();
 		});
 
 		Utils.FindDeepChild (transform, "btnQuickPlay").GetComponent<Button> ().onClick.AddListener (() => {
@@ -120,7 +120,7 @@ public class WorldMapScene : MonoBehaviour
         // Shown at most once per session through the Controller flag, only after the tutorial and
         // only to players who have never charged.
         if (!TutorialHandler.Ins.IsTutorialAvailable() && !Controller.Ins.showedFirstTimeChargePromotion && !PlayerSave.Ins.chargedFirstTime) {
-            DialogFirstTimeCharge dlg = DialogMan.Ins.CreateDialogFirstTimeCharge();
+            DialogMan.Ins.CreateDialogFirstTimeCharge();
             Controller.Ins.showedFirstTimeChargePromotion = true;
         }
 
@@ -247,7 +247,7 @@ public class WorldMapScene : MonoBehaviour
             Transform parent = Utils.FindDeepChild(transform, "P_" + mapName);
             // One slot is created per listed mission and placed under the node named "P_" plus the
             // map name.
-            LevelChoose slot = Instantiate((ResourceLoader.Ins.GetMiscResource(Constants.ZCResName.LevelChoose.ToString()) as GameObject) as GameObject).GetComponent<LevelChoose>();
+            LevelChoose slot = Instantiate(ResourceLoader.Ins.GetMiscResource(Constants.ZCResName.LevelChoose.ToString()) as GameObject).GetComponent<LevelChoose>();
             slot.Init(idx + 1);
 
             slot.transform.SetParent(parent);
